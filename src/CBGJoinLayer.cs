@@ -75,7 +75,7 @@ public class CBGJoinLayer : MonoBehaviour
 		{
 			CBGItem item = null;
 			
-			if(_cneterList.Count<=i)
+			if(_cneterList.Count<i)
 			{
 				item = Instantiate(center) as CBGItem;
 				item.transform.parent = this.transform;
@@ -83,7 +83,7 @@ public class CBGJoinLayer : MonoBehaviour
 			}
 			else
 			{
-				item = _cneterList[i];
+				item = _cneterList[i-1];
 				item.gameObject.SetActive(true);
 			}
 

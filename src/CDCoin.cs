@@ -15,3 +15,10 @@ public class CDCoin
 		type = _type;
 	}
 	}
+
+public enum ECoin
+{
+	CT_Gold,
+	CT_Diamond,
+	CT_RMB
+}

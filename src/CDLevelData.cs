@@ -315,3 +315,9 @@ public class CDLevelNode
 		}
 	}
 }
+
+public enum ENodeType
+{
+	NT_Normal,
+	NT_Last
+}

@@ -69,3 +69,12 @@ public class CEAcquireMount : MonoBehaviour
         }
 	}
 }
+
+/// <summary>
+/// Mounts, from 1: Show takes frame and label type - 1.
+/// </summary>
+public enum EMountType
+{
+	MT_Rocket = 1,
+	MT_Cannon
+}

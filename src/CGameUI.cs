@@ -750,3 +750,13 @@ public class CGameUI : MonoBehaviour {
 	}
 
 }
+
+/// <summary>
+/// The values that the top bar shows.
+/// </summary>
+public enum ELabelType
+{
+	LT_Gold,
+	LT_Diamond,
+	LT_Fuel
+}

@@ -255,3 +255,29 @@ public class CPay : MonoBehaviour
 	}
 
 }
+
+/// <summary>
+/// Pay products in the order of CPay.InitTypeDic after None; CATopUpToRewared counts the gift bags
+/// from FirstTopUpPacks at 13.
+/// </summary>
+public enum EPayType
+{
+	None,
+	Diamond_1,
+	Diamond_2,
+	Diamond_3,
+	Diamond_4,
+	UpLevel_1,
+	UpLevel_2,
+	UpLevel_3,
+	UpLevel_4,
+	UpLevel_5,
+	SupperSnacks,
+	SpurtPacks,
+	RevivePacks,
+	FirstTopUpPacks,
+	SkinPacks1,
+	SkinPacks2,
+	SkinPacks3,
+	SkinPacks4
+}

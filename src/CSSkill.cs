@@ -100,3 +100,15 @@ public class CSSkill : MonoBehaviour
 
 	}
 }
+
+/// <summary>
+/// The effect that a skill shows on the role.
+/// </summary>
+public enum EEffectType
+{
+	ET_AbsorbGold,
+	ET_Invincible,
+	ET_Slow
+}
+
+public delegate void hidEffect(EEffectType type);

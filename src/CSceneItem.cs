@@ -82,3 +82,26 @@ public class CSceneItem : MonoBehaviour
 	/// </summary>
 	public delegate void TriggerEvent(CSceneItem item,Collider other);
 }
+
+/// <summary>
+/// Kinds of scene items, as the level data names them.
+/// </summary>
+public enum SceneItemType
+{
+	Coin,
+	Clown,
+	FireRing,
+	Magnet,
+	Invincible,
+	Slow,
+	Enemy
+}
+
+/// <summary>
+/// Where a taken item's effect shows: where the item was, or on the role.
+/// </summary>
+public enum ESceneItemEffectType
+{
+	SET_AtItem,
+	SET_AtRole
+}

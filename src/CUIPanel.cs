@@ -59,3 +59,12 @@ public class CUIPanel : MonoBehaviour {
 	}
 	
 }
+
+public enum EPanel
+{
+	PT_NONE,
+	PT_Launch,
+	PT_Game_Pause,
+	PT_Game_Over,
+	PT_Game_LevelUP
+}

@@ -5,6 +5,7 @@ public class CUpgradeItemData
 	{
 
 	public string effectmsg;
+	public int price;
 	float[] _effects;
 	/// <summary>
 	/// Parses "/"-separated numbers on first access and caches them, e.g. "1.5/2/3" gives three

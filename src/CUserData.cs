@@ -349,7 +349,64 @@ public class CUserData
 
     public static CUserData CreateInit()
     {
-        return null;
+        int key = CSecretKey.secretkey;
+        CUserData data = new CUserData();
+        data.secretkey = key;
+        data.rankLv = 1;
+        data._coin_Gold = -key;
+        data._coin_LuckyDraw = -key;
+        data._coin_Diamond = -key;
+        data._fuel = -key;
+        data._items = new int[5];
+        data._profiles = new int[13];
+        for (int i = 0; i < data._items.Length; i++)
+            data.SetItemCount(i, 0);
+        for (int i = 0; i < data._profiles.Length; i++)
+            data.SetProfile(i, 0);
+        data.giftBagCount = new int[5];
+        data.missionIsDone = new bool[3];
+        data.rankingList = new CDGameResult[10];
+        for (int i = 0; i < data.rankingList.Length; i++)
+            data.rankingList[i] = new CDGameResult();
+
+        int costumes = Enum.GetValues(typeof(EClothingType)).Length;
+        data.clothing = new EGoodsState[costumes];
+        data.missiles = new EGoodsState[costumes];
+        data.clothing[0] = EGoodsState.GS_Equit;
+        data.missiles[0] = EGoodsState.GS_Equit;
+
+        int buddies = Enum.GetValues(typeof(EBuddiesType)).Length;
+        data.buddiesLv = new int[buddies];
+        data.buddiesSelectType = new int[buddies];
+        data.buddiesLv[(int)EBuddiesType.BT_Rocket] = 1;
+        data.buddiesSelectType[(int)EBuddiesType.BT_Rocket] = 1;
+        data.selectBuddie = EBuddiesType.BT_Rocket;
+        data.upgradeItem = new int[Enum.GetValues(typeof(EUpgradeItemType)).Length];
+
+        data.cultivateData = new CCultivateData();
+        data.cultivateData.pets = new CCultivateData.CCPet[4];
+        // The keyed pet values are set under the current key without re-keying: the player being
+        // made is not CGameData's yet.
+        CSecretKey.isChange = true;
+        for (int i = 0; i < data.cultivateData.pets.Length; i++)
+        {
+            CCultivateData.CCPet pet = new CCultivateData.CCPet();
+            pet.lv = E_CCPetLv.CCL_NoBuild;
+            pet.hungerFalloffRate = 1;
+            pet.expGrowthRate = new float[] { 3, 2, 1 };
+            pet.exp = 0;
+            pet.hunger = 0;
+            pet.outputCountDown = 0;
+            data.cultivateData.pets[i] = pet;
+        }
+        CSecretKey.isChange = false;
+
+        data.deathPoint = new List<float>();
+        data.SetRecordTime(DateTime.Now.Ticks);
+        data.soundOnoff = true;
+        data.musicOnoff = true;
+        data.deviceID = CPay.GetDeviceID();
+        return data;
     }
 
     /// <summary>
@@ -422,4 +479,12 @@ public class CUserData
     public bool[] missionIsDone;
     public bool tutoral_food;
 
+}
+
+/// <summary>
+/// Pet levels; pet.lv is an int.
+/// </summary>
+public static class E_CCPetLv
+{
+    public const int CCL_NoBuild = -1;
 }

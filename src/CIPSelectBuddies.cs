@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The companion popup that CGameUI.ShowSelectBuddies opens.
+/// </summary>
+public class CIPSelectBuddies : MonoBehaviour
+{
+}

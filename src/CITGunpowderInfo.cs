@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// The top bar: the player's gold, diamonds and fuel, and the tab that it shows.
+/// </summary>
+public class CITGunpowderInfo : MonoBehaviour
+{
+	public enum ETopTag
+	{
+		TT_Main,
+		TT_Shop,
+		TT_Voucher
+	}
+
+	public static CITGunpowderInfo instance;
+
+	public ETopTag currentTag;
+
+	/// <summary>
+	/// One label per ELabelType.
+	/// </summary>
+	public UILabel[] labels;
+}

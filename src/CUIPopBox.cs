@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the activity popups.
+/// </summary>
+public class CUIPopBox : MonoBehaviour
+{
+}
