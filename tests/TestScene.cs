@@ -24,6 +24,17 @@ static class TestScene
         return go.AddComponent<T>();
     }
 
+    /// <summary>A clean scene with CPay and CGameManage, and a new player saved in a new folder.</summary>
+    public static CGameData NewPlayer()
+    {
+        Clear();
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+        Add<CPay>("CPay");
+        Add<CGameManage>("GameManage");
+        CGameData.instance = new CGameData();
+        return CGameData.instance;
+    }
+
     public static void Frames(int n, float step = 1f / 60f)
     {
         for (int i = 0; i < n; i++)
