@@ -222,10 +222,20 @@ public class CGameUI : MonoBehaviour {
 
 	public void RefreshTop()
 	{
+		for (int i = 0; i < pTopInfo.labels.Length; i++) {
+			pTopInfo.labels[i].text = GetDataLabel((ELabelType)i);
+		}
 	}
 
 	public string GetDataLabel(ELabelType type){
-		return string.Empty;
+		switch (type) {
+		case ELabelType.LT_Gold:
+			return CGameData.instance.userData.coin_Gold.ToString();
+		case ELabelType.LT_Diamond:
+			return CGameData.instance.userData.coin_Diamond.ToString();
+		default:
+			return ((int)CGameData.instance.userData.fuel).ToString();
+		}
 	}
 
 	public void ShowSelectBuddies()
@@ -470,7 +480,7 @@ public class CGameUI : MonoBehaviour {
 			PlayBuyAnimation ();
 			// Saves after every successful purchase so a crash or kill does not lose paid goods.
 			CGameData.instance.SaveUser ();
-		} else {
+		} else if (type == EPayType.None) {
 			Debug.Log("OnBuy:" + _currentGoodsItem.type + "fail!");
 			OnOutOfMoney(_currentGoodsItem.price.coinType);
 		}

@@ -35,6 +35,44 @@ static class TestScene
         return CGameData.instance;
     }
 
+    /// <summary>The example's main scene for a new player (set up before the first frame), started.</summary>
+    public static CGameUI Menu(Action<CUserData> setup = null, string server = "")
+    {
+        Clear();
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+        CUIPanel.oldPanels.Clear();
+        Application.RegisterScene(1, () => Scenes.MainScene(server));
+        Application.LoadLevel(1);
+        Application.RunFrame();
+        CGameData.instance = new CGameData();
+        if (setup != null)
+            setup(CGameData.instance.userData);
+        Frames(2);
+        return CGameUI.instance;
+    }
+
+    public static GameObject Named(string name)
+    {
+        return Scenes.named[name];
+    }
+
+    public static string Box()
+    {
+        return Named("MessageBox").activeSelf ? Named("Message").GetComponent<UILabel>().text : null;
+    }
+
+    public static string Tip()
+    {
+        return Named("TooltipBox").activeSelf ? Named("TipText").GetComponent<UILabel>().text : null;
+    }
+
+    /// <summary>A player's press: the message, then a frame.</summary>
+    public static void Send(string name, string method, object arg = null)
+    {
+        Named(name).SendMessage(method, arg);
+        Frames(1);
+    }
+
     public static void Frames(int n, float step = 1f / 60f)
     {
         for (int i = 0; i < n; i++)

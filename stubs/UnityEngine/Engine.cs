@@ -60,7 +60,9 @@ namespace UnityEngine
             if (ps.Length == 1)
             {
                 Type pt = ps[0].ParameterType;
-                if (arg != null && !pt.IsInstanceOfType(arg) && arg is IConvertible)
+                if (arg is GameObject && typeof(Component).IsAssignableFrom(pt))
+                    arg = ((GameObject)arg).components.Find(c => pt.IsInstanceOfType(c));
+                else if (arg != null && !pt.IsInstanceOfType(arg) && arg is IConvertible)
                     arg = Convert.ChangeType(arg, pt);
                 args[0] = arg ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null);
             }

@@ -22,9 +22,14 @@ namespace UnityEngine
         private Task<string> _task;
 
         /// <summary>Posts the form to url.</summary>
+        /// <summary>Requests not yet answered, for the host to wait on.</summary>
+        public static int pending;
+
         public WWW(string url, WWWForm form)
         {
+            System.Threading.Interlocked.Increment(ref pending);
             _task = Post(url, form.fields);
+            _task.ContinueWith(t => System.Threading.Interlocked.Decrement(ref pending));
         }
 
         private static async Task<string> Post(string url, Dictionary<string, string> fields)
