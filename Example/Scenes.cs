@@ -87,7 +87,7 @@ public static class Scenes
         over.panelType = EPanel.PT_Game_Over;
         over.rankLabel = Label("Rank", over.transform);
         over.rankJuhua = Go("RankJuhua", over.transform, false);
-        CUIPanel levelUp = Add<CUIPanel>("LevelUp", uiRoot, false);
+        CUIPanel levelUp = Add<CIPLevelUp>("LevelUp", uiRoot, false);
         levelUp.panelType = EPanel.PT_Game_LevelUP;
         ui.panels = new CUIPanel[] { launch, pause, over, levelUp };
 
@@ -143,6 +143,152 @@ public static class Scenes
 
         Shop(launch.transform);
         Activities(ui);
+        ui.gamePlayUI = GamePlay(uiRoot);
+        Run();
+    }
+
+    static CIWCoin Coin(string name, Transform parent)
+    {
+        CIWCoin coin = Add<CIWCoin>(name, parent);
+        coin.numberLabel = Label(name + "Text", coin.transform);
+        return coin;
+    }
+
+    static Animation Anim(GameObject go, float length)
+    {
+        Animation anim = go.AddComponent<Animation>();
+        anim.playAutomatically = false;
+        anim.clip = new AnimationClip { name = go.name, length = length };
+        return anim;
+    }
+
+    /// <summary>The HUD of a run, with the tutorial.</summary>
+    static CIPGamePlay GamePlay(Transform uiRoot)
+    {
+        CIPGamePlay play = Add<CIPGamePlay>("GamePlay", uiRoot, false);
+        Transform t = play.transform;
+        play.distanceLabel = Label("Distance", t);
+        play.scoreLabel = Label("Score", t);
+        play.coinWidget = Coin("Coins", t);
+        play.heartBox = Go("HeartBox", t, false);
+        Anim(play.heartBox, 0.3f);
+        play.heartNumLabel = Label("Hearts", play.heartBox.transform);
+        play.heartPrice = Coin("HeartPrice", play.heartBox.transform);
+        play.userMe = Go("Me", t);
+        play.userHeadStartIcon = Go("HeadStart", t);
+        play.dashButton = Add<UISprite>("Dash", t);
+        play.dashDoneAnim = Anim(Go("DashDone", t), 0.3f);
+        play.startIconDuration = 3;
+        play.bonusScore = Label("BonusText", Go("Bonus", t).transform);
+        Anim(play.bonusScore.transform.parent.gameObject, 0.5f);
+        play.energyBar = Add<CIWEnergyBar>("Energy", t);
+        play.energyBar.bar = Add<UISprite>("EnergyFill", play.energyBar.transform);
+
+        CIPTutorial tutorial = Add<CIPTutorial>("Tutorial", t, false);
+        tutorial.tipLabel = Label("Tip", tutorial.transform);
+        CSTutorailItem tip = Add<CSTutorailItem>("TutorialCoin", tutorial.transform, false);
+        tip.gameObject.AddComponent<Collider>();
+        tip.itemType = SceneItemType.Coin;
+        tip.valueY = 1;
+        tip.transform.position = new Vector3(12, 0, 0);
+        tutorial.items = new[] { tip };
+        play.tutorial = tutorial;
+        return play;
+    }
+
+    static CSceneItem Item(string name, SceneItemType type, Transform parent)
+    {
+        CSceneItem item = Add<CSceneItem>(name, parent, false);
+        item.gameObject.AddComponent<Collider>();
+        item.itemType = type;
+        item.sound = Clip(name.ToLower());
+        return item;
+    }
+
+    static Uni2DSprite Sprite(string name, Transform parent, params int[] clipFrames)
+    {
+        Uni2DSprite sprite = Add<Uni2DSprite>(name, parent);
+        sprite.gameObject.AddComponent<Renderer>();
+        sprite.spriteAnimation.clips = Array.ConvertAll(clipFrames, n =>
+        {
+            Uni2DAnimationClip clip = new Uni2DAnimationClip { frameRate = 10 };
+            for (int i = 0; i < Math.Abs(n); i++)
+                clip.frames.Add(new Uni2DAnimationFrame { triggerEvent = n < 0 && i == 2 });
+            return clip;
+        });
+        return sprite;
+    }
+
+    /// <summary>The run: the scene manager with its templates (kept inactive), the role and the background.</summary>
+    static void Run()
+    {
+        Transform templates = Go("Templates", null, false).transform;
+        CSceneObjManage manage = Add<CSceneObjManage>("SceneObjManage");
+
+        CSRole role = Add<CSRole>("Role", templates);
+        role.Mount = role.gameObject.AddComponent<CSMount>();
+        role.gameObject.AddComponent<Rigidbody>();
+        role.gameObject.AddComponent<Collider>();
+        role.gameObject.AddComponent<Renderer>();
+        role.gameObject.AddComponent<CEBlink>().enabled = false;
+        foreach (string effect in Enum.GetNames(typeof(EEffectType)))
+            Go(effect, role.transform, false);
+        manage.roleTemplate = role;
+
+        GameObject spark = Go("Spark", templates);
+        Anim(spark, 0.3f).playAutomatically = true;
+        spark.AddComponent<CAutoDestroy>();
+        manage.itemTemplates = Array.ConvertAll((SceneItemType[])Enum.GetValues(typeof(SceneItemType)), type => Item(type.ToString(), type, templates));
+        foreach (CSceneItem item in manage.itemTemplates)
+            item.effect = item.itemType == SceneItemType.Coin ? null : spark;
+
+        CSSFlyDog dog = Add<CSSFlyDog>("FlyDog", templates);
+        dog.gameObject.AddComponent<CSceneItem>().itemType = SceneItemType.Enemy;
+        dog.gameObject.AddComponent<Collider>();
+        dog.gameObject.AddComponent<AudioSource>().clip = Clip("dog");
+        dog.warningIconTemplate = Sprite("Warning", templates, 2, 2);
+        dog.distance = 60;
+        dog.rota = 1;
+        dog.districtMax = 9;
+        dog.velocity = 6;
+
+        CSSGiftBox box = Add<CSSGiftBox>("GiftBox", templates);
+        box.distance = 45;
+        box.rota = 1;
+        box.districtMax = 9;
+        box.trailEffect = Go("Trail", templates);
+        typeof(CSSGiftBox).GetField("_items", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(box, new[]
+        {
+            new CSSGiftBox.CBoxItem { probability = 1, item = manage.itemTemplates[(int)SceneItemType.Magnet] },
+            new CSSGiftBox.CBoxItem { probability = 1, item = manage.itemTemplates[(int)SceneItemType.Invincible] },
+        });
+        manage.specialTemplates = new CSSpecialObj[] { dog, box };
+
+        CSSLadder ladder = Add<CSSLadder>("Ladder", templates);
+        ladder.monkeyTemplate = Sprite("Monkey", templates, 3, -5, 3);
+        ladder.frisbeeTemplate = Sprite("Frisbee", templates, 2);
+        ladder.frisbeeTemplate.gameObject.AddComponent<Collider>();
+        ladder.frisbeeTemplate.gameObject.AddComponent<CSceneItem>().itemType = SceneItemType.Enemy;
+        ladder.frisbeeVelocity = 6;
+        ladder.nodes = new Transform[6];
+        for (int i = 0; i < 6; i++)
+        {
+            ladder.nodes[i] = Go("Rung" + i, ladder.transform).transform;
+            ladder.nodes[i].localPosition = new Vector3(0, 2.5f - i, 0);
+        }
+        ladder.effectMonkey = Go("MonkeyReady", templates);
+        ladder.throwSound = Clip("throw");
+        ladder.monkeyalertSound = Clip("alert");
+        manage.ladderTemplate = ladder;
+
+        CSceneBackground background = Add<CSceneBackground>("SceneBackground");
+        background.musics = new[] { Clip("game1"), Clip("game2") };
+        CBGLayer layer = Add<CBGLayer>("Hills", background.transform);
+        CBGItem hill = Add<CBGItem>("Hill", templates);
+        hill.itemWidth = 6;
+        layer.bgItemTemplates = new[] { hill };
+        layer.depth = 0.5f;
+        background.layers = new[] { layer };
     }
 
     static CARewardItem Reward(string name, Transform parent)

@@ -18,6 +18,10 @@ public class CDVector3
 
 	public float z;
 
+	public CDVector3()
+	{
+	}
+
 	public CDVector3(float _x,float _y,float _z)
 	{
 		this.x = _x;
@@ -49,6 +53,10 @@ public class CDQuaternion
 	public float z;
 
 	public float w;
+
+	public CDQuaternion()
+	{
+	}
 	
 	public CDQuaternion(float _x,float _y,float _z,float _w)
 	{

@@ -19,7 +19,16 @@ public class CGameManage : MonoBehaviour
 	public float dashCoolingTime;
 	public float dashCoolingTimeMax = 5;
 	public bool isChalenge;
-	public bool isPause;
+
+	/// <summary>
+	/// Run speed in world units a second, times the role's mVelocityScale.
+	/// </summary>
+	public float velocity = 5;
+
+	public bool isPause
+	{
+		get { return gameState == EPlayState.PS_Pause; }
+	}
 
 	private float _distance;
 	public float distance
@@ -106,7 +115,17 @@ public class CGameManage : MonoBehaviour
 		bonusScore = 0;
 		dashCoolingTime = 0;
 		isChalenge = false;
-		isPause = false;
+	}
+
+	void Update()
+	{
+		realDelTime = Time.deltaTime;
+		if (gameState != EPlayState.PS_Running || CSceneObjManage.instance.role == null)
+		{
+			return;
+		}
+		distance += velocity * CSceneObjManage.instance.role.mVelocityScale * Time.deltaTime;
+		dashCoolingTime = Mathf.Max(0, dashCoolingTime - Time.deltaTime);
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The runner.
+/// The runner: its mount, and the flags that the skills set.
 /// </summary>
 public class CSRole : MonoBehaviour
 {

@@ -62,6 +62,8 @@ namespace UnityEngine
                 Type pt = ps[0].ParameterType;
                 if (arg is GameObject && typeof(Component).IsAssignableFrom(pt))
                     arg = ((GameObject)arg).components.Find(c => pt.IsInstanceOfType(c));
+                else if (pt.IsEnum && arg != null)
+                    arg = arg is string ? Enum.Parse(pt, (string)arg) : Enum.ToObject(pt, arg);
                 else if (arg != null && !pt.IsInstanceOfType(arg) && arg is IConvertible)
                     arg = Convert.ChangeType(arg, pt);
                 args[0] = arg ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null);
