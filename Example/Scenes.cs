@@ -198,7 +198,7 @@ public static class Scenes
 
     static CSceneItem Item(string name, SceneItemType type, Transform parent)
     {
-        CSceneItem item = Add<CSceneItem>(name, parent, false);
+        CSceneItem item = Add<CSceneItem>(name, parent);
         item.gameObject.AddComponent<Collider>();
         item.itemType = type;
         item.sound = Clip(name.ToLower());

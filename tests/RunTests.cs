@@ -28,6 +28,14 @@ public class RunTests
         return item;
     }
 
+    /// <summary>A challenge chunk placed by the manager: the ladder, two rows.</summary>
+    static void Challenge()
+    {
+        CLadderNode row1 = new CLadderNode { isEnabels = new[] { true, false, false, false, false, false } };
+        CLadderNode row2 = new CLadderNode { isEnabels = new[] { false, true, true, false, false, false } };
+        Manage.SendMessage("PlaceChunk", new CDLevelChunk { type = EChunkType.Challenge, param = 12, items = new System.Collections.Generic.List<CDLeveItem>(), ladderNode = new[] { row1, row2 } });
+    }
+
     static void Touch(CSceneItem item)
     {
         item.SendMessage("OnTriggerEnter", Role.gameObject);
@@ -156,5 +164,250 @@ public class RunTests
         Frames(60);
         Assert.False(Role.mIsInvincible);
         Assert.False(Role.GetComponent<CEBlink>().enabled);
+    }
+
+    [Fact]
+    public void FlyDogWarnsAtTheRolesHeightThenSweepsAndGoes()
+    {
+        Run();
+        Role.transform.position = new Vector3(2, 1.5f, 0);
+        Game.distance = 60;
+        Frames(2);
+        CSSFlyDog dog = GameObject.Find("FlyDog(Clone)").GetComponent<CSSFlyDog>();
+        Uni2DSprite icon = GameObject.Find("Warning(Clone)").GetComponent<Uni2DSprite>();
+        Assert.Equal(1.5f, icon.transform.position.y, 1);
+        Assert.Equal(icon.transform.position.x + 10, dog.transform.position.x, 3);
+        Frames(130);
+        Assert.Equal(1, icon.spriteAnimation.CurrentClipIndex);
+        Frames(600);
+        Assert.True(dog == null);
+        Assert.True(icon == null);
+    }
+
+    [Fact]
+    public void GiftBoxCarriesAWeightedItemAlongItsWaveAndLeavesInAChallenge()
+    {
+        CGameUI ui = Menu();
+        Named("GiftBox").GetComponent<CSSGiftBox>().distance = 1;
+        ui.StartGame();
+        Frames(75);
+        CSSGiftBox box = GameObject.Find("GiftBox(Clone)").GetComponent<CSSGiftBox>();
+        CSceneItem item = box.GetComponentsInChildren<CSceneItem>()[0];
+        Assert.Contains(item.itemType, new[] { SceneItemType.Magnet, SceneItemType.Invincible });
+        Assert.NotNull(item.transform.FindChild("Trail(Clone)"));
+        float x = item.transform.localPosition.x;
+        for (int i = 0; i < 30; i++)
+        {
+            Frames(1);
+            Assert.True(Mathf.Abs(item.transform.localPosition.y) <= Camera.main.orthographicSize - 0.6f + 0.01f);
+        }
+        Assert.True(item.transform.localPosition.x < x);
+        Touch(item);
+        Assert.NotNull(Role.GetComponent<CSAbsorbGold>() ?? (CSSkill)Role.GetComponent<CSInvincible>());
+        Challenge();
+        Frames(2);
+        Assert.True(box == null);
+    }
+
+    [Fact]
+    public void MonkeyLadderDropsInThrowsRowByRowAndLeaves()
+    {
+        Run();
+        Challenge();
+        Assert.True(Game.isChalenge);
+        CSSLadder ladder = GameObject.Find("Ladder(Clone)").GetComponent<CSSLadder>();
+        Frames(45);
+        Uni2DSprite[] monkeys = ladder.GetComponentsInChildren<Uni2DSprite>();
+        Assert.Equal(6, monkeys.Length);
+        Assert.NotNull(monkeys[0].transform.FindChild("effect"));
+        Assert.Equal(2, monkeys[1].spriteAnimation.CurrentClipIndex);
+        Frames(150);
+        Assert.Null(monkeys[0].transform.FindChild("effect"));
+        Assert.NotNull(GameObject.Find("Frisbee(Clone)"));
+        Frames(60);
+        Assert.Equal(2, monkeys[0].spriteAnimation.CurrentClipIndex);
+        Assert.NotNull(monkeys[2].transform.FindChild("effect"));
+        Frames(200);
+        Assert.False(Game.isChalenge);
+        Frames(100);
+        Assert.True(ladder == null);
+    }
+
+    [Fact]
+    public void PauseAndResume()
+    {
+        CGameUI ui = Run();
+        Send("GamePlay", "OnApplicationPause", true);
+        Assert.Equal(EPlayState.PS_Pause, Game.gameState);
+        Assert.True(Game.isPause);
+        Assert.Equal("Pause", CUIPanel.currentPanel.name);
+        float distance = Game.distance;
+        Frames(10);
+        Assert.Equal(distance, Game.distance);
+        Send("Pause", "HidPanelToOld");
+        Frames(1);
+        Assert.Equal(EPlayState.PS_Running, Game.gameState);
+        Assert.False(Named("Pause").activeSelf);
+    }
+
+    [Fact]
+    public void DeathRevivesAtMostThreeTimesThenGameOver()
+    {
+        CGameUI ui = Run(u => u.SetItemCount(1, 5));
+        GameObject heartBox = Named("HeartBox");
+        for (int i = 0; i < 3; i++)
+        {
+            Game.gameState = EPlayState.PS_Death;
+            Frames(1);
+            Assert.True(heartBox.activeSelf);
+            Assert.Equal("X" + (5 - i), Named("Hearts").GetComponent<UILabel>().text);
+            Send("GamePlay", "OnUserResurgence");
+            Assert.Equal(EPlayState.PS_Running, Game.gameState);
+            Assert.True(Role.mIsInvincible);
+        }
+        Assert.Equal(2, CGameData.instance.userData.GetItemCount(1));
+        Game.gameState = EPlayState.PS_Death;
+        Frames(2);
+        Assert.False(heartBox.activeSelf);
+        Assert.Equal("GameOver", CUIPanel.currentPanel.name);
+
+        ui.StartGame();
+        Frames(61);
+        CGameData.instance.userData.SetItemCount(1, 0);
+        CGameData.instance.userData.coin_Diamond = 30;
+        Game.gameState = EPlayState.PS_Death;
+        Frames(1);
+        Send("GamePlay", "OnUserResurgence");
+        Assert.Contains("复活道具包", Box());
+        Send("MessageBox", "OnButton", Named("Button0"));
+        Frames(1);
+        Assert.Equal("发送失败:2,RevivePacks", Box());
+        Assert.Equal(EPlayState.PS_Death, Game.gameState);
+        Send("GamePlay", "OnNotUseRevival");
+        Frames(1);
+        Assert.Equal("GameOver", CUIPanel.currentPanel.name);
+    }
+
+    [Fact]
+    public void GameOverRanksTheRunAndLevelsUpOnceAllMissionsAreDone()
+    {
+        CGameUI ui = Run();
+        CGameData.instance.isNetWork = false;
+        Game.goldNum = 40;
+        Game.distance = 5;
+        Game.GameOver();
+        Frames(1);
+        Assert.Equal("GameOver", CUIPanel.currentPanel.name);
+        Assert.Equal("1", Named("Rank").GetComponent<UILabel>().text);
+        Assert.Equal(40, CGameData.instance.userData.coin_Gold);
+        Assert.Equal(new[] { false, false, false }, CGameData.instance.userData.missionIsDone);
+
+        ui.StartGame();
+        Frames(61);
+        Game.distance = 31;
+        Game.GameOver();
+        Frames(1);
+        Assert.Equal("LevelUp", CUIPanel.currentPanel.name);
+        Assert.Equal(new[] { true, false, false }, CGameData.instance.userData.missionIsDone);
+
+        ui.StartGame();
+        Frames(61);
+        Game.goldNum = 100;
+        Game.crashClowns = 3;
+        Game.GameOver();
+        Frames(1);
+        Assert.Equal(2, CGameData.instance.userData.rankLv);
+        Assert.Equal(new[] { false, false, false }, CGameData.instance.userData.missionIsDone);
+        Assert.Equal(2, new CGameData().userData.rankLv);
+    }
+
+    [Fact]
+    public void HeadStartOnceAndShortDashWithItsCooldown()
+    {
+        Run(u => u.SetItemCount(0, 2));
+        Send("GamePlay", "OnUserHeadStart");
+        Send("GamePlay", "OnUserHeadStart");
+        Assert.Equal(1, CGameData.instance.userData.GetItemCount(0));
+        Assert.Single(Role.GetComponentsInChildren<CSSpurt>());
+        Assert.False(Named("HeadStart").activeSelf);
+
+        Input.PressKey(KeyCode.Space);
+        Frames(1);
+        Assert.Equal(2, Role.GetComponentsInChildren<CSSpurt>().Length);
+        Assert.True(Game.dashCoolingTime > 4.9f);
+        Input.PressKey(KeyCode.Space);
+        Frames(1);
+        Assert.Equal(2, Role.GetComponentsInChildren<CSSpurt>().Length);
+    }
+
+    [Fact]
+    public void BackgroundScrollsWithTheRun()
+    {
+        Run();
+        CBGItem first = Named("Hills").GetComponentsInChildren<CBGItem>()[0];
+        float x = first.transform.localPosition.x;
+        Frames(60);
+        Assert.Equal(x - 2.5f, first.transform.localPosition.x, 1);
+    }
+
+    [Fact]
+    public void TutorialHoldsTheMountShowsItsTipAndEnds()
+    {
+        Run();
+        Assert.NotNull(CIPTutorial.instance);
+        CSTutorailItem item = GameObject.Find("TutorialCoin(Clone)").GetComponent<CSTutorailItem>();
+        item.SendMessage("OnTriggerEnter", Role.gameObject);
+        Assert.True(Manage.disableControl);
+        Assert.False(Role.rigidbody.useGravity);
+        Frames(120);
+        Assert.Equal(1f, Role.Mount.transform.position.y, 2);
+        item.SendMessage("OnTriggerExit", Role.gameObject);
+        Assert.False(Manage.disableControl);
+        Assert.Equal("碰到金币就能收集它们！", Named("Tip").GetComponent<UILabel>().text);
+        Game.distance = 31;
+        Frames(1);
+        Assert.Null(CIPTutorial.instance);
+        string tips = Path.Combine(Application.persistentDataPath, "tips.bin");
+        Assert.True(File.Exists(tips));
+
+        Scenes.Register("");
+        Application.LoadLevel(0);
+        Frames(3);
+        Assert.Equal(1, Application.loadedLevel);
+        File.Delete(tips);
+        Application.LoadLevel(0);
+        Frames(3);
+        Assert.Equal(2, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void MountBannerShowsAwayFromTheRoleScrollsAndHides()
+    {
+        TestScene.Clear();
+        TestScene.Add<CGameManage>("GameManage");
+        CEAcquireMount banner = TestScene.Add<CEAcquireMount>("banner");
+        banner.transform.position = new Vector3(0, 2, 0);
+        banner.mBackground = TestScene.Add<Uni2DSprite>("bg", banner.transform);
+        banner.mMount = TestScene.Add<Uni2DSprite>("mount", banner.transform);
+        Uni2DAnimationClip clip = new Uni2DAnimationClip();
+        clip.frames.Add(new Uni2DAnimationFrame());
+        clip.frames.Add(new Uni2DAnimationFrame());
+        banner.mMount.spriteAnimation.clips = new[] { clip };
+        banner.mText = TestScene.Add<Uni2DSprite>("text", banner.transform);
+        banner.mText.gameObject.AddComponent<Animation>().clip = new AnimationClip { length = 5 };
+        banner.mMoutLabel = new[] { new Texture2D(), new Texture2D() };
+        banner.mEffect = new GameObject("flash");
+        Transform role = new GameObject("role").transform;
+        role.position = new Vector3(3, 1, 0);
+
+        banner.Show(EMountType.MT_Cannon, role, 0.5f);
+        Assert.Equal(-2f, banner.transform.position.y);
+        Assert.Same(clip.frames[1], banner.mMount.CurrentFrame);
+        Assert.Same(banner.mMoutLabel[1], banner.mText.SpriteData.renderMeshMaterial.GetTexture("_MainTex"));
+        Frames(10);
+        Assert.Equal(0.5f, banner.mBackground.SpriteData.renderMeshMaterial.GetTextureOffset("_MainTex").x, 2);
+        Frames(25);
+        Assert.False(banner.gameObject.activeSelf);
+        Assert.Equal(role.position, GameObject.Find("flash(Clone)").transform.position);
     }
 }
