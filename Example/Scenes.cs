@@ -309,7 +309,10 @@ public static class Scenes
     {
         CARewardItem[] items = new CARewardItem[count];
         for (int i = 0; i < count; i++)
+        {
             items[i] = Reward(name + i, parent);
+            items[i].index = i;
+        }
         return items;
     }
 
@@ -476,6 +479,16 @@ public static class Scenes
                 if (!string.IsNullOrEmpty(label.text))
                     Console.WriteLine("  " + label.transform.parent.name + "/" + label.name + ": " + label.text);
             }
+        }
+        if (CSceneObjManage.instance != null && CSceneObjManage.instance.role != null)
+        {
+            Console.Write("  ahead:");
+            foreach (GameObject item in CSceneObjManage.instance.itemList)
+            {
+                if (item != null && item.activeSelf)
+                    Console.Write(" " + item.name + "@" + item.transform.position.x.ToString("0.0"));
+            }
+            Console.WriteLine();
         }
     }
 }

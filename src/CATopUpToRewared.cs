@@ -76,7 +76,6 @@ public class CATopUpToRewared : MonoBehaviour
             CGameData.instance.userData.giftBagCount[giftIndex]++;
             Debug.Log(giftIndex + "|" + type);
             CActivityManage.instance.Rewarded(giftBagList[giftIndex].awards.ToArray(), true);
-            UpdateValue(CPay.Instance.itemInfos[type].price);
         }
     }
 

@@ -261,6 +261,10 @@ public class CGameData
 		result.distance = (int)_runDistance;
 		int rank = userData.AddScore(result);
 
+		if (isNetWork)
+		{
+			CActivityManage.instance.flyToRewared.UpdateDistance(result.distance);
+		}
 		SaveUser();
 		return rank;
 	}
