@@ -190,6 +190,12 @@ public class MenuTests
     public void RealMoneyIsAnsweredUnpaidUnlessTheTestPays()
     {
         CGameUI ui = Menu();
+        Named("CPay").SendMessage("PayRMBByBtn", Named("SpurtPacks"));
+        Send("MessageBox", "OnButton", Named("Button0"));
+        Frames(1);
+        Assert.False(ui.mJuhua.activeSelf);
+        Assert.Equal("发送失败:1,SpurtPacks", Box());
+
         Send("SlotDiamond100", "OnClick");
         Assert.Equal(CPay.GetDescribeByType(EPayType.Diamond_1), Box());
         Assert.Contains("4元", Box());
@@ -199,12 +205,6 @@ public class MenuTests
         Assert.False(ui.mJuhua.activeSelf);
         Assert.Equal("发送失败:1,Diamond_1", Box());
         Assert.Equal(0, User().coin_Diamond);
-
-        Named("CPay").SendMessage("PayRMBByBtn", Named("SpurtPacks"));
-        Send("MessageBox", "OnButton", Named("Button0"));
-        Frames(1);
-        Assert.False(ui.mJuhua.activeSelf);
-        Assert.Equal("发送失败:1,SpurtPacks", Box());
 
         CPay.Instance.Pay(EPayType.Diamond_1, ui.OnPayResult);
         CPay.Instance.PayResult("true|1,Diamond_1");
