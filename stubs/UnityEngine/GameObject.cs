@@ -144,11 +144,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public void Translate(float x, float y, float z)
         {
             position += new Vector3(x, y, z);
