@@ -109,6 +109,8 @@ public static class Scenes
         box.buttons = new[] { Go("Button0", box.transform), Go("Button1", box.transform) };
         Label("Button0Text", box.buttons[0].transform);
         Label("Button1Text", box.buttons[1].transform);
+        // The close control: not one of the buttons, so it answers no button's index.
+        Go("Close", box.transform);
         ui.pTooltip = box;
 
         ui.buddiesSpriteName = new[] { string.Empty, "buddies/lion", "buddies/monkey", "buddies/dog" };
@@ -134,6 +136,9 @@ public static class Scenes
             tab.topTag = CITGunpowderInfo.ETopTag.TT_Voucher;
             ui.goVoucherCenter[i] = tab.gameObject;
         }
+        CIWTopButtonPlayAnimation close = Add<CIWTopButtonPlayAnimation>("VoucherClose", voucher);
+        close.target = Anim(close.gameObject, 0.3f);
+        close.topTag = CITGunpowderInfo.ETopTag.TT_Main;
 
         ui.backgroundMusic = Clip("menu");
         ui.gameBackgroundMusic = Clip("game");
@@ -230,7 +235,7 @@ public static class Scenes
         role.gameObject.AddComponent<Rigidbody>();
         role.gameObject.AddComponent<Collider>();
         role.gameObject.AddComponent<Renderer>();
-        role.gameObject.AddComponent<CEBlink>().enabled = false;
+        role.gameObject.AddComponent<CEBlink>();
         foreach (string effect in Enum.GetNames(typeof(EEffectType)))
             Go(effect, role.transform, false);
         manage.roleTemplate = role;
@@ -398,17 +403,18 @@ public static class Scenes
         return slot;
     }
 
-    /// <summary>Frames; while a request waits on the server, more of them, in real time.</summary>
+    /// <summary>N frames; then, while a request waits on the server, a wait in real time and one
+    /// more frame each time the answers are in.</summary>
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
             Application.RunFrame();
-        for (int waited = 0; WWW.pending > 0 && waited < 2000; waited++)
+        for (int waited = 0; WWW.pending > 0 && waited < 2000; )
         {
-            Thread.Sleep(5);
+            while (WWW.pending > 0 && waited++ < 2000)
+                Thread.Sleep(5);
             Application.RunFrame();
         }
-        Application.RunFrame();
     }
 
     public static GameObject Find(string name)

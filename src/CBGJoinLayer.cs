@@ -90,6 +90,12 @@ public class CBGJoinLayer : MonoBehaviour
 			item.transform.localPosition = center.transform.localPosition + new Vector3(center.itemWidth*(i),0,0);
 		}
 
+		// Copies that an earlier, wider call made and this width does not need are hidden.
+		for(int i=count;i<=_cneterList.Count;i++)
+		{
+			_cneterList[i-1].gameObject.SetActive(false);
+		}
+
 		// The right cap goes right after the last center tile.
 		this.right.transform.localPosition = new Vector3(center.transform.localPosition.x + count*center.itemWidth,0,this.right.transform.localPosition.z);
 

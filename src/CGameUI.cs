@@ -201,11 +201,11 @@ public class CGameUI : MonoBehaviour {
 
 		CUIPanel panel = null;
 
-		// PT_NONE only hides the current panel and returns null; it throws if no panel is current.
-		if (type == EPanel.PT_NONE) {
+		// PT_NONE only hides the current panel, if there is one, and returns null.
+		if (type == EPanel.PT_NONE && CUIPanel.currentPanel != null) {
 			Debug.Log(CUIPanel.currentPanel.panelType);
 			CUIPanel.currentPanel.HidPanel();
-		} else {
+		} else if (type != EPanel.PT_NONE) {
 			if(CUIPanel.currentPanel != null){
 				CUIPanel.currentPanel.HidPanel();
 			}
@@ -222,9 +222,8 @@ public class CGameUI : MonoBehaviour {
 
 	public void RefreshTop()
 	{
-		for (int i = 0; i < pTopInfo.labels.Length; i++) {
-			pTopInfo.labels[i].text = GetDataLabel((ELabelType)i);
-		}
+		// The top bar shows on every panel but those of a run, while its HUD is on.
+		pTopInfo.gameObject.SetActive (!gamePlayUI.gameObject.activeSelf);
 	}
 
 	public string GetDataLabel(ELabelType type){

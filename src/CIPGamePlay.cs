@@ -209,6 +209,7 @@ public class CIPGamePlay : MonoBehaviour
         {
             CGameUI.instance.pTooltip.ShowBox("更新排名失败，请确认网络是否连接!", null, "确定");
             result.rankLabel.text = "-";
+            result.rankJuhua.SetActive(false);
             return;
         }
 

@@ -20,4 +20,15 @@ public class CITGunpowderInfo : MonoBehaviour
 	/// One label per ELabelType.
 	/// </summary>
 	public UILabel[] labels;
+
+	/// <summary>
+	/// The current values every frame, so a purchase, an award or a draw shows at once.
+	/// </summary>
+	void Update()
+	{
+		for (int i = 0; i < labels.Length; i++)
+		{
+			labels[i].text = CGameUI.instance.GetDataLabel((ELabelType)i);
+		}
+	}
 }

@@ -42,7 +42,6 @@ public class CSceneObjManage : MonoBehaviour
 	private bool _hooray;
 	private bool _held;
 	private float[] _specialNext;
-	private List<CSSpecialObj> _specials = new List<CSSpecialObj>();
 
 	void Awake()
 	{
@@ -107,11 +106,11 @@ public class CSceneObjManage : MonoBehaviour
 			}
 		}
 		itemList.Clear();
-		foreach (CSSpecialObj obj in _specials)
+		// The special objects and what they made beside them, such as the fly dog's warning icon.
+		foreach (Transform child in transform)
 		{
-			Destroy(obj.gameObject);
+			Destroy(child.gameObject);
 		}
-		_specials.Clear();
 		CGameManage.instance.gameState = EPlayState.PS_Wait;
 	}
 
@@ -182,9 +181,8 @@ public class CSceneObjManage : MonoBehaviour
 					CSSpecialObj obj = Instantiate(template) as CSSpecialObj;
 					obj.role = role;
 					obj.lastDistrict = _nodeIndex;
-					obj.destroyThis = RemoveSpecial;
+					obj.transform.parent = transform;
 					obj.gameObject.SetActive(true);
-					_specials.Add(obj);
 				}
 			}
 		}
@@ -235,19 +233,12 @@ public class CSceneObjManage : MonoBehaviour
 		{
 			CSSLadder ladder = Instantiate(ladderTemplate) as CSSLadder;
 			ladder.role = role;
-			ladder.destroyThis = RemoveSpecial;
 			_chalengeTime = ladder.InitLadder(chunk.ladderNode);
 			CGameManage.instance.isChalenge = true;
+			ladder.transform.parent = transform;
 			ladder.gameObject.SetActive(true);
-			_specials.Add(ladder);
 		}
 		_nextChunkX += chunk.param;
-	}
-
-	void RemoveSpecial(CSSpecialObj obj)
-	{
-		_specials.Remove(obj);
-		Destroy(obj.gameObject);
 	}
 
 	/// <summary>

@@ -49,6 +49,8 @@ public class BackgroundTests
         CBGItem[] tiles = join.GetComponentsInChildren<CBGItem>();
         Assert.Equal(6, tiles.Length);
         Assert.Equal(new[] { 6f, 10f, 14f }, new[] { tiles[3].transform.localPosition.x, tiles[4].transform.localPosition.x, tiles[5].transform.localPosition.x });
+        join.ShowJoin(0, 12);
+        Assert.Equal(4, join.GetComponentsInChildren<CBGItem>().Length);
 
         join.transform.localPosition = new Vector3(-39, 0, 0);
         TestScene.Frames(1);

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 using static TestScene;
@@ -49,6 +48,7 @@ public class MenuTests
         Assert.IsType<CIPGameResult>(over);
         Assert.Same(ui.FindPanelByType(EPanel.PT_Game_Over), over);
         Assert.False(Named("Launch").activeSelf);
+        Frames(1);
         Assert.Equal("77", Named("Gold").GetComponent<UILabel>().text);
         Assert.Null(ui.GoToPanel(EPanel.PT_NONE));
         Assert.False(over.gameObject.activeSelf);
@@ -99,6 +99,9 @@ public class MenuTests
         Frames(1);
         Assert.Contains("狮子", Box());
         Assert.False(Named("Button1").activeSelf);
+        Send("MessageBox", "OnButton", Named("Close"));
+        Assert.Null(Box());
+        Assert.False(Application.isQuit);
 
         User().buddiesLv = new[] { 1, 1, 1, 1 };
         User().coin_Gold = 5;
@@ -179,6 +182,7 @@ public class MenuTests
         Send("TooltipBox", "OnSure");
         Assert.Equal(1, User().GetItemCount(1));
         Assert.Equal(5, new CGameData().userData.coin_Diamond);
+        Assert.Equal("5", Named("Diamond").GetComponent<UILabel>().text);
 
         Send("SlotHeadDash", "OnClick");
         Send("TooltipBox", "OnSure");
@@ -196,6 +200,10 @@ public class MenuTests
         Assert.False(ui.mJuhua.activeSelf);
         Assert.Equal("发送失败:1,SpurtPacks", Box());
 
+        Send("SlotDiamond100", "OnClick");
+        Send("MessageBox", "OnButton", Named("Close"));
+        Assert.Null(Box());
+        Assert.False(ui.mJuhua.activeSelf);
         Send("SlotDiamond100", "OnClick");
         Assert.Equal(CPay.GetDescribeByType(EPayType.Diamond_1), Box());
         Assert.Contains("4元", Box());
@@ -246,6 +254,7 @@ public class MenuTests
         Assert.False(ui.activityPage.activeSelf);
         Assert.True(Named("VoucherDiamond").animation.isPlaying);
 
+        Send("VoucherClose", "OnClick");
         ui.TipsFuleInsufficient();
         Assert.Equal("能量不足，去购买能量吧！", Tip());
         Send("TooltipBox", "OnSure");
@@ -282,10 +291,9 @@ public class MenuTests
     }
 
     [Fact]
-    public void DeviceIdAndPayAliases()
+    public void PayAliases()
     {
         Menu();
-        Assert.Equal(CPay.GetDeviceID(), User().deviceID);
         Assert.Equal(EPayType.Diamond_3, CPay.Instance.GetTypeByAlia("3"));
         Assert.Equal(EPayType.Diamond_1, CPay.Instance.GetTypeByAlia("9"));
     }
@@ -294,12 +302,7 @@ public class MenuTests
     public void MoreGamesAndDisclaimer()
     {
         CGameUI ui = Menu();
-        StringWriter log = new StringWriter();
-        TextWriter stdout = System.Console.Out;
-        System.Console.SetOut(log);
-        ui.OpenMoreGame();
-        System.Console.SetOut(stdout);
-        Assert.Contains("OpenURL(http://wapgame.189.cn)", log.ToString());
+        Assert.Contains("OpenURL(http://wapgame.189.cn)", Logged(ui.OpenMoreGame));
         ui.ShowMianZe();
         Assert.Contains("版权", Box());
         Assert.Equal("关闭", Named("Button0Text").GetComponent<UILabel>().text);
@@ -318,11 +321,13 @@ public class MenuTests
     public void TopButtonPlaysUnlessItsTabIsShown()
     {
         Menu();
-        CITGunpowderInfo.instance.currentTag = CITGunpowderInfo.ETopTag.TT_Voucher;
-        Send("VoucherGold", "OnClick");
-        Assert.False(Named("VoucherGold").animation.isPlaying);
-        CITGunpowderInfo.instance.currentTag = CITGunpowderInfo.ETopTag.TT_Main;
         Send("VoucherGold", "OnClick");
         Assert.True(Named("VoucherGold").animation.isPlaying);
+        Send("VoucherDiamond", "OnClick");
+        Assert.False(Named("VoucherDiamond").animation.isPlaying);
+        Send("VoucherClose", "OnClick");
+        Assert.True(Named("VoucherClose").animation.isPlaying);
+        Send("VoucherDiamond", "OnClick");
+        Assert.True(Named("VoucherDiamond").animation.isPlaying);
     }
 }

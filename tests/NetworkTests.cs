@@ -178,6 +178,9 @@ public class NetworkTests : IClassFixture<ServerFixture>
         Send("GiftBag1", "OnClickReceiveAward");
         CPay.Instance.PayResult("true|2,SkinPacks1");
         Wait();
+        // A request of its own, answered after the others, shows the server's total.
+        CActivityManage.instance.topUpToRewared.UpdateValue(0);
+        Wait();
         Assert.Equal(1, User.giftBagCount[1]);
         Assert.Equal(EGoodsState.GS_UnEquit, User.clothing[2]);
         Assert.Equal(EGoodsState.GS_UnEquit, User.missiles[1]);
@@ -214,6 +217,7 @@ public class NetworkTests : IClassFixture<ServerFixture>
         CGameManage.instance.GameOver();
         Wait();
         Assert.Equal("-", Named("Rank").GetComponent<UILabel>().text);
+        Assert.False(Named("RankJuhua").activeSelf);
         Assert.StartsWith("更新排名失败", Box());
     }
 }

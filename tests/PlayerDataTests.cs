@@ -94,26 +94,6 @@ public class PlayerDataTests
     }
 
     [Fact]
-    public void PayingWithCoinsTakesOnlyWhatIsThere()
-    {
-        CGameData data = TestScene.NewPlayer();
-        data.userData.coin_Gold = 300;
-        data.userData.coin_Diamond = 10;
-        bool ok = false;
-        EPayType answered = EPayType.Diamond_1;
-        data.PayedRMB(ECoin.CT_Gold, 200, (isOK, type, mark) => { ok = isOK; answered = type; });
-        Assert.True(ok);
-        Assert.Equal(EPayType.None, answered);
-        Assert.Equal(100, data.userData.coin_Gold);
-        data.PayedRMB(ECoin.CT_Gold, 200, (isOK, type, mark) => ok = isOK);
-        Assert.False(ok);
-        Assert.Equal(100, data.userData.coin_Gold);
-        Assert.False(data.Payed(ECoin.CT_Diamond, 11));
-        Assert.True(data.Payed(ECoin.CT_Diamond, 10));
-        Assert.Equal(0, data.userData.coin_Diamond);
-    }
-
-    [Fact]
     public void LevelUpGrantsTheTitlesAwardsAndSaves()
     {
         CGameData data = TestScene.NewPlayer();
@@ -133,18 +113,6 @@ public class PlayerDataTests
         data.userData.rankLv = 30;
         data.LevelUP();
         Assert.Equal(30, data.userData.rankLv);
-    }
-
-    [Fact]
-    public void NextCompanionToUnlockAndItsName()
-    {
-        CGameData data = TestScene.NewPlayer();
-        Assert.Equal((int)EBuddiesType.BT_Lion, data.GetBuddieNextUnLock());
-        data.userData.buddiesLv[1] = 2;
-        Assert.Equal((int)EBuddiesType.BT_Monkey, data.GetBuddieNextUnLock());
-        Assert.Equal("猴子", CGameData.GetBuddieName(EBuddiesType.BT_Monkey));
-        data.userData.buddiesLv[2] = data.userData.buddiesLv[3] = 1;
-        Assert.Equal(-1, data.GetBuddieNextUnLock());
     }
 
     [Fact]

@@ -61,6 +61,7 @@ public class RunTests
         Frames(1);
         Assert.True(role == null);
         Assert.Equal("Launch", CUIPanel.currentPanel.name);
+        Assert.True(ui.pTopInfo.gameObject.activeSelf);
         Assert.Equal(3.6f, size.to);
         Assert.Equal("menu", CMusicManage.instance.GetComponent<AudioSource>().clip.name);
 
@@ -98,6 +99,40 @@ public class RunTests
         Frames(275);
         Assert.True(hud.dashDoneAnim.isPlaying);
         Assert.Equal(0f, hud.dashButton.fillAmount);
+    }
+
+    [Fact]
+    public void TheLevelPlacesItsChunksFromResources()
+    {
+        Run();
+        string[] placed = Manage.itemList.ConvertAll(item => item.name.Replace("(Clone)", "")).ToArray();
+        // After the tutorial's item, the first chunk of the first node.
+        Assert.Matches("(Coin Coin Coin Coin|Clown Coin FireRing Clown|Magnet Invincible Slow Enemy)$", string.Join(" ", placed));
+        Frames(120);
+        Assert.True(Manage.itemList.Count > placed.Length);
+    }
+
+    [Fact]
+    public void HoldingLiftsTheMountUnlessControlIsOff()
+    {
+        Run();
+        float y = Role.transform.position.y;
+        Input.HoldKey(KeyCode.Mouse0, true);
+        Frames(20);
+        Assert.True(Role.transform.position.y > y);
+        Input.HoldKey(KeyCode.Mouse0, false);
+        Frames(1);
+        float v = Role.rigidbody.velocity.y;
+        Frames(1);
+        Assert.True(Role.rigidbody.velocity.y < v);
+
+        Manage.disableControl = true;
+        Input.HoldKey(KeyCode.Mouse0, true);
+        Frames(1);
+        v = Role.rigidbody.velocity.y;
+        Frames(1);
+        Input.HoldKey(KeyCode.Mouse0, false);
+        Assert.True(Role.rigidbody.velocity.y < v);
     }
 
     [Fact]
@@ -146,7 +181,9 @@ public class RunTests
         Role.gameObject.AddComponent<CSSlow>();
         Frames(1);
         Assert.Equal(0.5f, Role.mVelocityScale);
-        Frames(480);
+        Assert.DoesNotContain("Exception", Logged(() => Frames(420)));
+        Assert.True(Role.GetComponent<CEBlink>().enabled);
+        Frames(60);
         Assert.Equal(1f, Role.mVelocityScale);
 
         Role.gameObject.AddComponent<CSSpurt>().SetDuration(1);
@@ -181,6 +218,13 @@ public class RunTests
         Assert.Equal(1, icon.spriteAnimation.CurrentClipIndex);
         Frames(600);
         Assert.True(dog == null);
+        Assert.True(icon == null);
+
+        Game.distance = 120;
+        Frames(2);
+        icon = GameObject.Find("Warning(Clone)").GetComponent<Uni2DSprite>();
+        CGameUI.instance.GoToMainFromGame();
+        Frames(1);
         Assert.True(icon == null);
     }
 
@@ -242,10 +286,10 @@ public class RunTests
         Assert.True(Game.isPause);
         Assert.Equal("Pause", CUIPanel.currentPanel.name);
         float distance = Game.distance;
+        Assert.False(ui.pTopInfo.gameObject.activeSelf);
         Frames(10);
         Assert.Equal(distance, Game.distance);
-        Send("Pause", "HidPanelToOld");
-        Frames(1);
+        Assert.DoesNotContain("Exception", Logged(() => { Send("Pause", "HidPanel"); Frames(1); }));
         Assert.Equal(EPlayState.PS_Running, Game.gameState);
         Assert.False(Named("Pause").activeSelf);
     }

@@ -73,6 +73,23 @@ static class TestScene
         Frames(1);
     }
 
+    /// <summary>What the action prints, such as an exception that a frame logs.</summary>
+    public static string Logged(Action action)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        return log.ToString();
+    }
+
     public static void Frames(int n, float step = 1f / 60f)
     {
         for (int i = 0; i < n; i++)

@@ -19,6 +19,7 @@ class Phone
     public HashSet<int> distanceTaken = new HashSet<int>();
     public HashSet<int> rechargeTaken = new HashSet<int>();
     public string nickname = string.Empty;
+    public bool ranked;
     public int score;
     public int bestDistance;
 }
@@ -58,9 +59,13 @@ static class GameServer
         }
     }
 
+    /// <summary>The phone that the request names; a request that names none is answered as a new
+    /// phone, which is not kept.</summary>
     static Phone PhoneOf(System.Collections.Specialized.NameValueCollection form)
     {
-        string id = form["phone_id"] ?? string.Empty;
+        string id = form["phone_id"];
+        if (id == null)
+            return new Phone();
         if (!_phones.ContainsKey(id))
             _phones[id] = new Phone();
         return _phones[id];
@@ -130,12 +135,13 @@ static class GameServer
             case "ARanking":
                 phone.nickname = form["nickname"] ?? string.Empty;
                 int score = int.Parse(form["score"]);
+                phone.ranked = true;
                 if (score >= phone.score)
                 {
                     phone.score = score;
                     phone.bestDistance = int.Parse(form["distance"]);
                 }
-                List<Phone> ranked = _phones.Values.OrderByDescending(p => p.score).ToList();
+                List<Phone> ranked = _phones.Values.Where(p => p.ranked).OrderByDescending(p => p.score).ToList();
                 IEnumerable<Phone> rows = ranked.Take(10);
                 if (form["index"] == "-1")
                     rows = new[] { phone }.Concat(rows);

@@ -26,7 +26,6 @@ public class Uni2DAnimationEvent
 
 public class Uni2DAnimationFrameEvent : Uni2DAnimationEvent
 {
-    public Uni2DAnimationFrame frame;
 }
 
 [Serializable]
@@ -122,7 +121,7 @@ public class Uni2DSpriteAnimation
     {
         Uni2DAnimationFrame frame = Clip.frames.Count > _frameIndex ? Clip.frames[_frameIndex] : null;
         if (frame != null && frame.triggerEvent && onAnimationFrameEvent != null)
-            onAnimationFrameEvent(new Uni2DAnimationFrameEvent { clipIndex = _clipIndex, spriteAnimation = this, frame = frame });
+            onAnimationFrameEvent(new Uni2DAnimationFrameEvent { clipIndex = _clipIndex, spriteAnimation = this });
     }
 }
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space,
         Mouse0

@@ -109,7 +109,6 @@ namespace UnityEngine
         public Material material
         {
             get { return _material ?? (_material = new Material()); }
-            set { _material = value; }
         }
     }
 
@@ -153,20 +152,11 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public float volume = 1f;
-        private bool _playing;
-
-        public bool isPlaying { get { return _playing; } }
 
         public void Play()
         {
-            _playing = clip != null;
-            if (_playing && !mute)
+            if (clip != null && !mute)
                 Debug.Log("[audio] " + clip.name + (loop ? " (loop)" : string.Empty));
-        }
-
-        public void Stop()
-        {
-            _playing = false;
         }
 
         public void PlayOneShot(AudioClip shot)

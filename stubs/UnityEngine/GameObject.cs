@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool active = true;
         private Transform _transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -105,7 +101,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    public class Transform : Component, System.Collections.IEnumerable
     {
         private Transform _parent;
         internal List<Transform> children = new List<Transform>();
@@ -143,6 +139,12 @@ namespace UnityEngine
         }
 
         public int childCount { get { return children.Count; } }
+
+        /// <summary>The children, for foreach.</summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return children.ToArray().GetEnumerator();
+        }
 
         public void Translate(float x, float y, float z)
         {

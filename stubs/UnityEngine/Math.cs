@@ -55,7 +55,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         public override string ToString()
@@ -146,12 +145,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random _random = new System.Random();
-
-        /// <summary>Seeds the generator, so that a run can be repeated.</summary>
-        public static int seed
-        {
-            set { _random = new System.Random(value); }
-        }
 
         /// <summary>max excluded.</summary>
         public static int Range(int min, int max)

@@ -31,11 +31,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
