@@ -22,9 +22,10 @@ public class CITGunpowderInfo : MonoBehaviour
 	public UILabel[] labels;
 
 	/// <summary>
-	/// The current values every frame, so a purchase, an award or a draw shows at once.
+	/// The current values every frame, after the answers of the frame, so a purchase, an award or
+	/// a draw shows at once.
 	/// </summary>
-	void Update()
+	void LateUpdate()
 	{
 		for (int i = 0; i < labels.Length; i++)
 		{

@@ -1,5 +1,5 @@
 // Engine stand-in: the player loop that Unity runs. The host calls Application.RunFrame once a
-// frame; scripts' Awake, OnEnable, Start, Update, OnDisable, OnDestroy and coroutines run from here.
+// frame; scripts' Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and coroutines run from here.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -153,6 +153,11 @@ namespace UnityEngine
                     if (!Step(c))
                         coroutines.Remove(c);
                 }
+            }
+            foreach (Behaviour b in Live(snapshot))
+            {
+                if (b.started)
+                    Call(b, "LateUpdate");
             }
             EndFrame();
         }
