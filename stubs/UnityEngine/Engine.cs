@@ -1,5 +1,6 @@
 // Engine stand-in: the player loop that Unity runs. The host calls Application.RunFrame once a
-// frame; scripts' Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and coroutines run from here.
+// frame; scripts' Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and
+// coroutines run from here.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
