@@ -239,6 +239,7 @@ public static class Scenes
         foreach (string effect in Enum.GetNames(typeof(EEffectType)))
             Go(effect, role.transform, false);
         manage.roleTemplate = role;
+        manage.upgradeItems = new[] { Find("UpgradeMagnet").GetComponent<CIWUpgradeItem>() };
 
         GameObject spark = Go("Spark", templates);
         Anim(spark, 0.3f).playAutomatically = true;
@@ -493,6 +494,13 @@ public static class Scenes
             {
                 if (item != null && item.activeSelf)
                     Console.Write(" " + item.name + "@" + item.transform.position.x.ToString("0.0"));
+            }
+            Console.WriteLine();
+            Console.Write("  on the role:");
+            foreach (Transform effect in CSceneObjManage.instance.role.transform)
+            {
+                if (effect.gameObject.activeSelf)
+                    Console.Write(" " + effect.name);
             }
             Console.WriteLine();
         }

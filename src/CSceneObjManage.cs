@@ -17,6 +17,7 @@ public class CSceneObjManage : MonoBehaviour
 	public CSceneItem[] itemTemplates;
 	public CSSpecialObj[] specialTemplates;
 	public CSSLadder ladderTemplate;
+	public CIWUpgradeItem[] upgradeItems;
 
 	public float roleX = 2;
 	public float launchTime = 1;
@@ -253,7 +254,7 @@ public class CSceneObjManage : MonoBehaviour
 
 	public void StartSpurt()
 	{
-		role.gameObject.AddComponent<CSSpurt>();
+		Upgrade(role.gameObject.AddComponent<CSSpurt>(), EUpgradeItemType.UT_Spurt);
 	}
 
 	public void UserShortDash()
@@ -296,13 +297,13 @@ public class CSceneObjManage : MonoBehaviour
 			Hit(fireRingScore);
 			break;
 		case SceneItemType.Magnet:
-			AddSkill<CSAbsorbGold>(EEffectType.ET_AbsorbGold);
+			AddSkill<CSAbsorbGold>(EEffectType.ET_AbsorbGold, EUpgradeItemType.UT_AbsorbGold);
 			break;
 		case SceneItemType.Invincible:
-			AddSkill<CSInvincible>(EEffectType.ET_Invincible);
+			AddSkill<CSInvincible>(EEffectType.ET_Invincible, EUpgradeItemType.UT_Invincible);
 			break;
 		case SceneItemType.Slow:
-			AddSkill<CSSlow>(EEffectType.ET_Slow);
+			AddSkill<CSSlow>(EEffectType.ET_Slow, EUpgradeItemType.UT_Slow);
 			break;
 		case SceneItemType.Enemy:
 			if (!role.mIsInvincible)
@@ -338,15 +339,33 @@ public class CSceneObjManage : MonoBehaviour
 		}
 	}
 
-	void AddSkill<T>(EEffectType type) where T : CSSkill
+	void AddSkill<T>(EEffectType type, EUpgradeItemType upgrade) where T : CSSkill
 	{
 		T skill = role.GetComponent<T>();
 		if (skill != null)
 		{
 			skill.DestrotyThis();
 		}
-		role.gameObject.AddComponent<T>().setHidDelegate(type, HidEffect);
+		skill = role.gameObject.AddComponent<T>();
+		skill.setHidDelegate(type, HidEffect);
+		Upgrade(skill, upgrade);
 		role.transform.FindChild(type.ToString()).gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// A bought level sets the skill's duration from that level's first effect; level 0 keeps the
+	/// skill's default.
+	/// </summary>
+	void Upgrade(CSSkill skill, EUpgradeItemType type)
+	{
+		int level = CGameData.instance.userData.upgradeItem[(int)type];
+		foreach (CIWUpgradeItem item in upgradeItems)
+		{
+			if (item.type == type && level > 0)
+			{
+				skill.SetDuration(item.itemData[level - 1].effects[0]);
+			}
+		}
 	}
 
 	/// <summary>

@@ -138,7 +138,7 @@ public class RunTests
     [Fact]
     public void ItemsTouchedByTheRole()
     {
-        CGameUI ui = Run();
+        CGameUI ui = Run(u => u.upgradeItem[(int)EUpgradeItemType.UT_AbsorbGold] = 1);
         CSceneItem coin = Spawn(SceneItemType.Coin, new Vector3(3, 0, 0));
         coin.SendMessage("OnTriggerEnter", Named("Launch"));
         Assert.Equal(0, Game.goldNum);
@@ -162,6 +162,10 @@ public class RunTests
         Assert.Equal(EPlayState.PS_Running, Game.gameState);
         Frames(320);
         Assert.False(Role.transform.FindChild("ET_Invincible").gameObject.activeSelf);
+        Frames(200);
+        Assert.True(Role.transform.FindChild("ET_AbsorbGold").gameObject.activeSelf);
+        Frames(100);
+        Assert.False(Role.transform.FindChild("ET_AbsorbGold").gameObject.activeSelf);
         Touch(Spawn(SceneItemType.Enemy, Vector3.zero));
         Assert.Equal(EPlayState.PS_Death, Game.gameState);
     }
@@ -226,6 +230,14 @@ public class RunTests
         CGameUI.instance.GoToMainFromGame();
         Frames(1);
         Assert.True(icon == null);
+
+        CGameUI.instance.StartGame();
+        Frames(61);
+        Game.distance = 60;
+        Frames(1);
+        CGameUI.instance.GoToMainFromGame();
+        Frames(1);
+        Assert.Null(GameObject.Find("Warning(Clone)"));
     }
 
     [Fact]

@@ -123,6 +123,8 @@ namespace UnityEngine
 
         internal static void Frame()
         {
+            // A coroutine started in this frame resumes in the next one at the earliest, as in Unity.
+            Coroutine[] running = coroutines.ToArray();
             foreach (string[] p in posted.ToArray())
             {
                 posted.Remove(p);
@@ -134,7 +136,7 @@ namespace UnityEngine
             GameObject[] snapshot = all.ToArray();
             foreach (Behaviour b in Live(snapshot))
             {
-                if (!b.started)
+                if (!b.started && !Doomed(b))
                 {
                     b.started = true;
                     Call(b, "Start");
@@ -145,7 +147,7 @@ namespace UnityEngine
                 if (b.started)
                     Call(b, "Update");
             }
-            foreach (Coroutine c in coroutines.ToArray())
+            foreach (Coroutine c in running)
             {
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)
                     coroutines.Remove(c);
@@ -161,6 +163,17 @@ namespace UnityEngine
                     Call(b, "LateUpdate");
             }
             EndFrame();
+        }
+
+        /// <summary>Destroy was called on the component, its object or a parent: it is never started.</summary>
+        private static bool Doomed(Behaviour b)
+        {
+            for (Transform t = b.transform; t != null; t = t.parent)
+            {
+                if (pendingDestroy.Contains(t.gameObject))
+                    return true;
+            }
+            return pendingDestroy.Contains(b);
         }
 
         private static IEnumerable<Behaviour> Live(GameObject[] snapshot)

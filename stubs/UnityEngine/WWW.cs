@@ -21,10 +21,10 @@ namespace UnityEngine
         private static HttpClient _client = new HttpClient { Timeout = System.TimeSpan.FromSeconds(10) };
         private Task<string> _task;
 
-        /// <summary>Posts the form to url.</summary>
         /// <summary>Requests not yet answered, for the host to wait on.</summary>
         public static int pending;
 
+        /// <summary>Posts the form to url.</summary>
         public WWW(string url, WWWForm form)
         {
             System.Threading.Interlocked.Increment(ref pending);
