@@ -231,8 +231,7 @@ public class RunTests
         Frames(1);
         Assert.True(icon == null);
 
-        CGameUI.instance.StartGame();
-        Frames(61);
+        Run();
         Game.distance = 60;
         Frames(1);
         CGameUI.instance.GoToMainFromGame();
