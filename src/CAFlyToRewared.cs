@@ -87,7 +87,7 @@ public class CAFlyToRewared : MonoBehaviour
            if (args[i] == "0")
            {
 
-               if (_totalDistance > awardList[i].condition)
+               if (_totalDistance >= awardList[i].condition)
                {
 
                    _receiveStates[i] = 0;
@@ -114,7 +114,7 @@ public class CAFlyToRewared : MonoBehaviour
             foreach (var m in pointMarks)
             {
                 int dis=int.Parse(m.name);
-                if (_totalDistance > dis)
+                if (_totalDistance >= dis)
                 {
                       m.SetActive(true);
                 }

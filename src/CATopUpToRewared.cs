@@ -141,7 +141,7 @@ public class CATopUpToRewared : MonoBehaviour
             if (args[i] == "0")
             {
 
-                if (_totalValue > awardList[i].condition)
+                if (_totalValue >= awardList[i].condition)
                 {
 
                     _receiveStates[i] = 0;

@@ -208,8 +208,11 @@ public class CIPGamePlay : MonoBehaviour
         if (infos.Length == 0)
         {
             CGameUI.instance.pTooltip.ShowBox("更新排名失败，请确认网络是否连接!", null, "确定");
-            result.rankLabel.text = "-";
-            result.rankJuhua.SetActive(false);
+            if (result != null)
+            {
+                result.rankLabel.text = "-";
+                result.rankJuhua.SetActive(false);
+            }
             return;
         }
 

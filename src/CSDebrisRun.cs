@@ -27,6 +27,10 @@ public class CSDebrisRun : MonoBehaviour
         animationSprite.spriteAnimation.FrameIndex = 1;
         animationSprite.spriteAnimation.Stop(true);
         gameObject.SetActive(true);
+        if (isLand)
+        {
+            animationSprite.spriteAnimation.GetClipByIndex(0).frameRate /= frameRateScale;
+        }
         isLand = false;
         transform.position = pos;
     }
@@ -40,8 +44,7 @@ public class CSDebrisRun : MonoBehaviour
     {
         isLand = true;
         animationSprite.spriteAnimation.Play(0);
-        // The clip's frame rate is multiplied on every Land call, so the change builds up if that
-        // clip is shared.
+        // The clip's frame rate is scaled for the landing; Show scales it back.
         animationSprite.spriteAnimation.Clip.frameRate *= frameRateScale;
         startPos = transform.position;
         // The offset is recorded at landing so each piece keeps its spacing around the gather

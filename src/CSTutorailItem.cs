@@ -56,7 +56,7 @@ public class CSTutorailItem : CSceneItem
 
 	private void OnTriggerExit(Collider other)
 	{
-		if(other.gameObject == _role.gameObject)
+		if(_role != null && other.gameObject == _role.gameObject)
 		{
 			CSceneObjManage.instance.disableControl = false;
 

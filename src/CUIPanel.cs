@@ -20,7 +20,7 @@ public class CUIPanel : MonoBehaviour {
 		// Passes false so the panel being hidden is not pushed again, which would make back loop
 		// between two panels.
 		panel.ShowPanel (false);
-		oldPanels.Remove (panel);
+		oldPanels.RemoveAt (oldPanels.Count-1);
 		return true;
 	}
 

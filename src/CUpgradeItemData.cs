@@ -17,7 +17,7 @@ public class CUpgradeItemData
 				string[] strs = effectmsg.Split('/');
 				_effects = new float[strs.Length];
 				for(int j = 0 ; j < strs.Length ; j ++){
-					_effects[j] = float.Parse(strs[j]);
+					_effects[j] = float.Parse(strs[j], System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 

@@ -43,6 +43,10 @@ public class DataTests
         Assert.Equal(new[] { 1.5f, 2f, 3f }, data.effects);
         Assert.Same(data.effects, data.effects);
         Assert.Throws<System.FormatException>(() => new CUpgradeItemData { effectmsg = "1/x" }.effects);
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        Assert.Equal(new[] { 1.5f }, new CUpgradeItemData { effectmsg = "1.5" }.effects);
+        System.Globalization.CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

@@ -57,6 +57,13 @@ public class MenuTests
         Assert.True(over.gameObject.activeSelf);
         Assert.True(CUIPanel.backOldPanel());
         Assert.Equal("Launch", CUIPanel.currentPanel.name);
+        // Launch, over, Launch, over: back goes to Launch, then to over.
+        ui.GoToPanel(EPanel.PT_Game_Over);
+        ui.GoToPanel(EPanel.PT_Launch);
+        ui.GoToPanel(EPanel.PT_Game_Over);
+        CUIPanel.backOldPanel();
+        CUIPanel.backOldPanel();
+        Assert.Same(over, CUIPanel.currentPanel);
 
         over.gameObject.SetActive(false);
         Named("Launch").SetActive(false);

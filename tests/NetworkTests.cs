@@ -126,11 +126,11 @@ public class NetworkTests : IClassFixture<ServerFixture>
         CGameUI ui = Online();
         ui.activityPage.SetActive(true);
         Wait();
-        CActivityManage.instance.flyToRewared.UpdateDistance(1500);
+        CActivityManage.instance.flyToRewared.UpdateDistance(1000);
         Wait();
         Assert.True(Named("1000").activeSelf);
         Assert.False(Named("3000").activeSelf);
-        Assert.Equal(135f, Named("RolePoint").transform.localPosition.x, 2);
+        Assert.Equal(90f, Named("RolePoint").transform.localPosition.x, 2);
         Assert.True(Named("DistanceAward0Get").activeSelf);
         int gold = User.coin_Gold;
         Send("DistanceAward0", "OnClickReceiveAward");
@@ -190,6 +190,18 @@ public class NetworkTests : IClassFixture<ServerFixture>
         CPay.Instance.PayResult("true|2,Diamond_2");
         Wait();
         Assert.True(Named("TopUpAward0Get").activeSelf);
+
+        // 30 yuan reaches the 30-yuan tier, which shows as taken once claimed.
+        ui = Online();
+        ui.activityPage.SetActive(true);
+        Wait();
+        CPay.Instance.Pay(EPayType.Diamond_4, ui.OnPayResult);
+        CPay.Instance.PayResult("true|4,Diamond_4");
+        Wait();
+        Assert.True(Named("TopUpAward1Get").activeSelf);
+        Send("TopUpAward1", "OnClickReceiveAward");
+        Wait();
+        Assert.True(Named("TopUpAward1Got").activeSelf);
     }
 
     [Fact]

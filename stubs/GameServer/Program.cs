@@ -81,14 +81,14 @@ static class GameServer
     static string States(int total, string type, HashSet<int> taken)
     {
         int[] conditions = Conditions(type);
-        return total + "|" + string.Join("|", conditions.Select((c, i) => total > c && !taken.Contains(i) ? "1" : "0"));
+        return total + "|" + string.Join("|", conditions.Select((c, i) => total >= c && !taken.Contains(i) ? "1" : "0"));
     }
 
     /// <summary>"index|f1|…" once the award is taken; nothing when it cannot be.</summary>
     static string Take(int total, string type, HashSet<int> taken, int index)
     {
         int[] conditions = Conditions(type);
-        if (index < 0 || index >= conditions.Length || total <= conditions[index] || !taken.Add(index))
+        if (index < 0 || index >= conditions.Length || total < conditions[index] || !taken.Add(index))
             return string.Empty;
         return index + "|" + States(total, type, taken).Substring(total.ToString().Length + 1);
     }
