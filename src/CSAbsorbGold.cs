@@ -19,7 +19,7 @@ public class CSAbsorbGold : CSSkill
 
 		if(_duration<0)
 		{
-			this.DestrotyThis();
+			this.DestroyThis();
 			return;
 		}
 

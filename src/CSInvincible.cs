@@ -32,7 +32,7 @@ public class CSInvincible : CSSkill
 
 		if(_duration <0)
 		{
-			this.DestrotyThis();
+			this.DestroyThis();
 
 			return;
 		}
@@ -40,13 +40,13 @@ public class CSInvincible : CSSkill
 
 	}
 
-	protected override void destrotyCallBack ()
+	protected override void destroyCallBack ()
 	{
 		if(_role!=null)
 		{
 			_role.mIsInvincible = false;
 		}
 
-		base.destrotyCallBack ();
+		base.destroyCallBack ();
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base class for timed effects on the role. Subclasses count _duration down in OnUpdate and call
-/// DestrotyThis.
+/// DestroyThis.
 /// </summary>
 public class CSSkill : MonoBehaviour 
 {
@@ -31,14 +31,14 @@ public class CSSkill : MonoBehaviour
 	/// Order: the hide delegate is notified, then subclass cleanup runs, then the vanish effect
 	/// spawns. Only this component is removed, not the GameObject.
 	/// </summary>
-	public virtual void DestrotyThis()
+	public virtual void DestroyThis()
 	{
 		if(deHidEffect!=null)
 		{
 			deHidEffect(effectType);
 		}
 
-		destrotyCallBack();
+		destroyCallBack();
 
 		if(effectdisappearTmp!=null)
 		{
@@ -81,7 +81,7 @@ public class CSSkill : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ons the update.
+	/// The skill's work each frame, after the blink check.
 	/// </summary>
 	protected virtual void OnUpdate()
 	{
@@ -89,9 +89,9 @@ public class CSSkill : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destrotys the call back.
+	/// The skill's cleanup, run by DestroyThis before the vanish effect.
 	/// </summary>
-	protected virtual void destrotyCallBack()
+	protected virtual void destroyCallBack()
 	{
 		if(blink!=null)
 		{

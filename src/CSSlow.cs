@@ -10,7 +10,7 @@ public class CSSlow : CSSkill
 	{
 		_role = this.GetComponent<CSRole>();
 
-		// Applied additively and undone in destrotyCallBack, so slow and sprint stack. For
+		// Applied additively and undone in destroyCallBack, so slow and sprint stack. For
 		// example, a scale of 1 becomes 0.5.
 		_role.mVelocityScale -= _slowRota;
 	}
@@ -26,7 +26,7 @@ public class CSSlow : CSSkill
 		
 		if(_duration <0)
 		{
-			this.DestrotyThis();
+			this.DestroyThis();
 			
 			return;
 		}
@@ -34,10 +34,10 @@ public class CSSlow : CSSkill
 		
 	}
 
-	protected override void destrotyCallBack ()
+	protected override void destroyCallBack ()
 	{
 		_role.mVelocityScale += _slowRota;
 		
-		base.destrotyCallBack ();
+		base.destroyCallBack ();
 	}
 }

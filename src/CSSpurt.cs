@@ -4,7 +4,7 @@ public class CSSpurt : CSSkill
 {
 	private CSRole _role;
 
-	private bool isDestroty;
+	private bool isDestroying;
 	
 	/// <summary>
 	/// Added to the speed scale in Start, then removed gradually at the end.
@@ -27,12 +27,12 @@ public class CSSpurt : CSSkill
 	}
 
 	/// <summary>
-	/// Does not remove the skill. It starts the ramp-down in OnUpdate, and base.DestrotyThis runs
+	/// Does not remove the skill. It starts the ramp-down in OnUpdate, and base.DestroyThis runs
 	/// when the ramp finishes.
 	/// </summary>
-	public override void DestrotyThis ()
+	public override void DestroyThis ()
 	{
-		isDestroty = true;
+		isDestroying = true;
 
 		Camera.main.transform.parent.animation.Stop();
 	}
@@ -44,16 +44,16 @@ public class CSSpurt : CSSkill
 
 		_duration -= Time.deltaTime;
 
-		if(isDestroty)
+		if(isDestroying)
 		{
 
 			// Takes 5 off the scale per second, so the full 3.6 fades in about 0.72 s. The final
-			// step is removed in destrotyCallBack, so exactly 3.6 is taken off in total.
+			// step is removed in destroyCallBack, so exactly 3.6 is taken off in total.
 			float s = 5*Time.deltaTime;
 
 			if(s>=_spurtRota)
 			{
-				base.DestrotyThis();
+				base.DestroyThis();
 			}
 			else
 			{
@@ -67,7 +67,7 @@ public class CSSpurt : CSSkill
 		// the flag again and stops the camera animation again.
 		if(_duration <0)
 		{
-			this.DestrotyThis();
+			this.DestroyThis();
 			
 			return;
 		}
@@ -103,13 +103,13 @@ public class CSSpurt : CSSkill
 		}	
 	}
 	
-	protected override void destrotyCallBack ()
+	protected override void destroyCallBack ()
 	{
 		_role.mVelocityScale-=_spurtRota;
 
 		_role.mIsInvincible = false;
 
-		base.destrotyCallBack ();
+		base.destroyCallBack ();
 
 		// Adds one second of invincibility after the sprint. Awake sets 5 seconds first, and
 		// SetDuration then shortens it.

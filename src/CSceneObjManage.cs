@@ -344,7 +344,7 @@ public class CSceneObjManage : MonoBehaviour
 		T skill = role.GetComponent<T>();
 		if (skill != null)
 		{
-			skill.DestrotyThis();
+			skill.DestroyThis();
 		}
 		skill = role.gameObject.AddComponent<T>();
 		skill.setHidDelegate(type, HidEffect);
