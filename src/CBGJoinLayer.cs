@@ -22,15 +22,15 @@ public class CBGJoinLayer : MonoBehaviour
 	/// </summary>
 	public CBGItem right;
 
-	private List<CBGItem> _cneterList;
+	private List<CBGItem> _centerList;
 
 	private float _width;
 
 	void Start () 
 	{
-		if(_cneterList == null)
+		if(_centerList == null)
 		{
-			_cneterList = new List<CBGItem>();
+			_centerList = new List<CBGItem>();
 		}
 
 	}
@@ -42,7 +42,7 @@ public class CBGJoinLayer : MonoBehaviour
 		{
 			this.gameObject.SetActive(false);
 
-			foreach(CBGItem i in _cneterList)
+			foreach(CBGItem i in _centerList)
 			{
 				i.gameObject.SetActive(false);
 			}
@@ -52,9 +52,9 @@ public class CBGJoinLayer : MonoBehaviour
 
 	public void ShowJoin(float posX,float width)
 	{
-		if(_cneterList == null)
+		if(_centerList == null)
 		{
-			_cneterList = new List<CBGItem>();
+			_centerList = new List<CBGItem>();
 		}
 
 		this.gameObject.SetActive(true);
@@ -75,15 +75,15 @@ public class CBGJoinLayer : MonoBehaviour
 		{
 			CBGItem item = null;
 			
-			if(_cneterList.Count<i)
+			if(_centerList.Count<i)
 			{
 				item = Instantiate(center) as CBGItem;
 				item.transform.parent = this.transform;
-				_cneterList.Add(item);
+				_centerList.Add(item);
 			}
 			else
 			{
-				item = _cneterList[i-1];
+				item = _centerList[i-1];
 				item.gameObject.SetActive(true);
 			}
 
@@ -91,9 +91,9 @@ public class CBGJoinLayer : MonoBehaviour
 		}
 
 		// Copies that an earlier, wider call made and this width does not need are hidden.
-		for(int i=count;i<=_cneterList.Count;i++)
+		for(int i=count;i<=_centerList.Count;i++)
 		{
-			_cneterList[i-1].gameObject.SetActive(false);
+			_centerList[i-1].gameObject.SetActive(false);
 		}
 
 		// The right cap goes right after the last center tile.

@@ -36,7 +36,7 @@ public class CDVector3
 		this.z = vector.z;
 	}
 
-	public static Vector3 vecotr3(CDVector3 vector)
+	public static Vector3 vector3(CDVector3 vector)
 	{
 		return new Vector3(vector.x,vector.y,vector.z);
 	}

@@ -36,7 +36,7 @@ public class CIPGamePlay : MonoBehaviour
             tutorial.SetDistance();
         }
 		Init();
-		CSceneObjManage.instance.onBounsScore = BonusScore;
+		CSceneObjManage.instance.onBonusScore = BonusScore;
     }
 
     public void Init()

@@ -69,7 +69,7 @@ public class CSSFlyDog : CSSpecialObj
 			// With isLessen false, the base trigger never hides it. The scene manager handler
 			// deals with it instead.
 			item.isLessen = false;
-			item.triggerEvent = CSceneObjManage.instance.SceneItemTiggerEvent;
+			item.triggerEvent = CSceneObjManage.instance.SceneItemTriggerEvent;
 		}
 
 		// role must be assigned before Start. The enemy spawns at the right view edge at the

@@ -97,7 +97,7 @@ public class CSSGiftBox : CSSpecialObj
 		_item = Instantiate(_items[j].item) as CSceneItem;
 		_item.transform.parent = this.transform;
 		_item.transform.localPosition = new Vector3(0,0,-1);
-		_item.triggerEvent = CSceneObjManage.instance.SceneItemTiggerEvent;
+		_item.triggerEvent = CSceneObjManage.instance.SceneItemTriggerEvent;
 
 
 		GameObject effect = Instantiate(trailEffect) as GameObject;

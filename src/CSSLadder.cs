@@ -291,7 +291,7 @@ public class CSSLadder : CSSpecialObj
 
 		frisbees.Add(item);
 
-		item.triggerEvent = CSceneObjManage.instance.SceneItemTiggerEvent;
+		item.triggerEvent = CSceneObjManage.instance.SceneItemTriggerEvent;
 
 		CMusicManage.PlayOneShot(throwSound);
 

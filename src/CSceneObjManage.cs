@@ -30,7 +30,7 @@ public class CSceneObjManage : MonoBehaviour
 	[HideInInspector]
 	public CSRole role;
 	public List<GameObject> itemList = new List<GameObject>();
-	public OnBonusScore onBounsScore;
+	public OnBonusScore onBonusScore;
 	public bool disableControl;
 
 	private CDLevelData _level;
@@ -221,12 +221,12 @@ public class CSceneObjManage : MonoBehaviour
 		{
 			CSceneItem template = System.Array.Find(itemTemplates, t => t.itemType == data.type);
 			CSceneItem item = Instantiate(template) as CSceneItem;
-			item.transform.position = CDVector3.vecotr3(data.position) + new Vector3(_nextChunkX, 0, 0);
+			item.transform.position = CDVector3.vector3(data.position) + new Vector3(_nextChunkX, 0, 0);
 			if (data.scale != null)
 			{
-				item.transform.localScale = CDVector3.vecotr3(data.scale);
+				item.transform.localScale = CDVector3.vector3(data.scale);
 			}
-			item.triggerEvent = SceneItemTiggerEvent;
+			item.triggerEvent = SceneItemTriggerEvent;
 			item.gameObject.SetActive(true);
 			itemList.Add(item.gameObject);
 		}
@@ -276,7 +276,7 @@ public class CSceneObjManage : MonoBehaviour
 	/// <summary>
 	/// What the role touched; nothing else counts.
 	/// </summary>
-	public void SceneItemTiggerEvent(CSceneItem item, Collider other)
+	public void SceneItemTriggerEvent(CSceneItem item, Collider other)
 	{
 		if (role == null || other.gameObject != role.gameObject)
 		{
@@ -333,9 +333,9 @@ public class CSceneObjManage : MonoBehaviour
 		CGameManage game = CGameManage.instance;
 		game.energy = Mathf.Min(game.energyMax, game.energy + energyPerHit);
 		game.bonusScore += score;
-		if (onBounsScore != null)
+		if (onBonusScore != null)
 		{
-			onBounsScore(score);
+			onBonusScore(score);
 		}
 	}
 

@@ -31,7 +31,7 @@ public class DataTests
     [Fact]
     public void LevelVectorsConvertBothWays()
     {
-        Assert.Equal(new Vector3(1, 2, 3), CDVector3.vecotr3(new CDVector3(new Vector3(1, 2, 3))));
+        Assert.Equal(new Vector3(1, 2, 3), CDVector3.vector3(new CDVector3(new Vector3(1, 2, 3))));
         Quaternion q = new CDQuaternion(new Quaternion(0.1f, 0.2f, 0.3f, 0.9f)).quaternion;
         Assert.Equal(new[] { 0.1f, 0.2f, 0.3f, 0.9f }, new[] { q.x, q.y, q.z, q.w });
     }

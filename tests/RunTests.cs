@@ -23,7 +23,7 @@ public class RunTests
     {
         CSceneItem item = Object.Instantiate(Manage.itemTemplates[(int)type]) as CSceneItem;
         item.transform.position = at;
-        item.triggerEvent = Manage.SceneItemTiggerEvent;
+        item.triggerEvent = Manage.SceneItemTriggerEvent;
         Manage.itemList.Add(item.gameObject);
         return item;
     }
