@@ -127,7 +127,7 @@ public class CATopUpToRewared : MonoBehaviour
         param.Add("recharge", value.ToString());
         CNetWorkWebservice.SendMsg("ARecharge", param, OnReceiveState, false);
     }
-    private void UpdateVale(int value)
+    private void SetTotalValue(int value)
     {
         _totalValue = value;
     }
@@ -167,7 +167,7 @@ public class CATopUpToRewared : MonoBehaviour
             Debug.Log("OnReceiveAwardList:" + msg);
 
             string[] args = msg.Split('|');
-            UpdateVale(int.Parse(args[0]));
+            SetTotalValue(int.Parse(args[0]));
 
             disposeState(msg.Substring(msg.IndexOf('|') + 1));
 

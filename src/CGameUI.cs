@@ -73,7 +73,7 @@ public class CGameUI : MonoBehaviour {
 			inputName.SetActive(true);
 		} 
 		else if (CGameData.instance.isNetWork) {
-			CNetWorkManage.instance.GetNetWorkConfig (NetWorlk);
+			CNetWorkManage.instance.GetNetWorkConfig (OnNetWorkConfig);
 		}
 
 	}
@@ -82,7 +82,7 @@ public class CGameUI : MonoBehaviour {
 	/// Network config callback. Any error, or an isNet whose first character is not "1", turns
 	/// network features off for the session.
 	/// </summary>
-	public  void NetWorlk( JsonData jsonData , string error)
+	public  void OnNetWorkConfig( JsonData jsonData , string error)
 	{
 		if (string.IsNullOrEmpty (error)) {
 			// Throws if isNet is missing, not a string, or empty, since Substring(0,1) needs at
@@ -113,7 +113,7 @@ public class CGameUI : MonoBehaviour {
 		CGameData.instance.SaveUser ();
 
 		if (CGameData.instance.isNetWork) {
-			CNetWorkManage.instance.GetNetWorkConfig (NetWorlk);
+			CNetWorkManage.instance.GetNetWorkConfig (OnNetWorkConfig);
 		}
 	}
 	public void OpenMoreGame()

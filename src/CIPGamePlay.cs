@@ -299,7 +299,7 @@ public class CIPGamePlay : MonoBehaviour
         CGameManage.instance.GameOver();
     }
 
-    void PayrRevive()
+    void PayRevive()
     {
         CPay.Instance.Pay(EPayType.RevivePacks,OnPayResult);
     }
@@ -324,7 +324,7 @@ public class CIPGamePlay : MonoBehaviour
         }
         else
         {
-            PayrRevive();
+            PayRevive();
         }
 
         if (useSucceed)

@@ -68,10 +68,10 @@ public class NetworkTests : IClassFixture<ServerFixture>
         Assert.Equal("1", (string)CGameData.instance.netWorkConfig["isNet"]);
         Assert.NotNull(CActivityManage.instance.luckyDraw.awardList);
 
-        ui.NetWorlk(LitJson.JsonMapper.ToObject("{\"isNet\":\"0\"}"), null);
+        ui.OnNetWorkConfig(LitJson.JsonMapper.ToObject("{\"isNet\":\"0\"}"), null);
         Assert.False(CGameData.instance.isNetWork);
         CGameData.instance.isNetWork = true;
-        ui.NetWorlk(null, "timeout");
+        ui.OnNetWorkConfig(null, "timeout");
         Assert.False(CGameData.instance.isNetWork);
 
         Menu(u => u.nickname = "Tester", "http://127.0.0.1:9");
