@@ -56,7 +56,7 @@ public class CATopUpToRewared : MonoBehaviour
     }
     public void BuyGiftBagByIndex(int index)
     {
-        int offSet = 13;
+        int offSet = (int)EPayType.FirstTopUpPacks;
         if (CGameData.instance.userData.giftBagCount[index] > 0)
         {
 
@@ -72,7 +72,7 @@ public class CATopUpToRewared : MonoBehaviour
     {
         if (isOK)
         {
-            int giftIndex = (int)type - 13;
+            int giftIndex = (int)type - (int)EPayType.FirstTopUpPacks;
             CGameData.instance.userData.giftBagCount[giftIndex]++;
             Debug.Log(giftIndex + "|" + type);
             CActivityManage.instance.Rewarded(giftBagList[giftIndex].awards.ToArray(), true);

@@ -49,8 +49,8 @@ public class CGameUI : MonoBehaviour {
 	{
 		instance = this;
 
-        // -1 is Unity's SleepTimeout.NeverSleep, so the screen stays on while the menu is open.
-        Screen.sleepTimeout = -1;
+        // The screen stays on while the menu is open.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.targetFrameRate = 60;
 	}
 
