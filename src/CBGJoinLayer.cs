@@ -61,11 +61,11 @@ public class CBGJoinLayer : MonoBehaviour
 
 		this.transform.localPosition = new Vector3(posX,0,this.transform.localPosition.z);
 
-		float w1 = width - left.itemWidth - right.itemWidth;
+		float centerWidth = width - left.itemWidth - right.itemWidth;
 
 		// Center tiles that fit between the caps, truncated, with at least 1. Width 20 with caps 2
 		// and 2 and a center of 4 gives 4 tiles.
-		int count = (int)(w1/center.itemWidth) ;
+		int count = (int)(centerWidth/center.itemWidth) ;
 
 		count = Mathf.Max(1,count);
 		

@@ -256,15 +256,15 @@ public class CGameUI : MonoBehaviour {
 			// Companion ids pack type and level as 500 + type*10 + (level-1), e.g. 523 gives type
 			// 2, level 4; only levels 1-10 fit in each block.
 			int type = ((int)item - 500) / 10;
-			int num = ((int)item - 500) % 10 + 1;
+			int level = ((int)item - 500) % 10 + 1;
 			EGoodsState state = EGoodsState.GS_Lock;
-			if (CGameData.instance.userData.buddiesLv[type] >= num ) {
+			if (CGameData.instance.userData.buddiesLv[type] >= level ) {
 				state = EGoodsState.GS_UnEquit;
 			}
 
 			// Equipped means the level is unlocked, it is this companion's selected level, and
 			// this companion is the selected one.
-			if(state == EGoodsState.GS_UnEquit && CGameData.instance.userData.buddiesSelectType[type] == num && ((int)CGameData.instance.userData.selectBuddie == type)){
+			if(state == EGoodsState.GS_UnEquit && CGameData.instance.userData.buddiesSelectType[type] == level && ((int)CGameData.instance.userData.selectBuddie == type)){
 				state = EGoodsState.GS_Equit;
 			}
 			return state;
@@ -317,10 +317,10 @@ public class CGameUI : MonoBehaviour {
 				switch (CGameData.GetTypeForGoods (_currentGoodsItem.type)) {
 				case EItemTypeForGoods.ITF_Buddies:
 					int type = ((int)_currentGoodsItem.type - 500) / 10;
-					int num = ((int)_currentGoodsItem.type - 500) % 10 + 1;
+					int level = ((int)_currentGoodsItem.type - 500) % 10 + 1;
 					// Unlocking a companion level only sets its level; unlike clothing and
 					// missiles it is not equipped automatically.
-					CGameData.instance.userData.buddiesLv [type] = num;
+					CGameData.instance.userData.buddiesLv [type] = level;
 					break;
 				case EItemTypeForGoods.ITF_Clothing:
 					CGameData.instance.userData.clothing [(int)_currentGoodsItem.type - 400] = EGoodsState.GS_UnEquit;
@@ -457,8 +457,8 @@ public class CGameUI : MonoBehaviour {
 				switch(CGameData.GetTypeForGoods(_currentGoodsItem.type)){
 				case EItemTypeForGoods.ITF_Buddies:
 					int buddie = ((int)_currentGoodsItem.type - 500) / 10;
-					int num = ((int)_currentGoodsItem.type - 500) % 10 + 1;
-					CGameData.instance.userData.buddiesLv[buddie] = num;
+					int level = ((int)_currentGoodsItem.type - 500) % 10 + 1;
+					CGameData.instance.userData.buddiesLv[buddie] = level;
 					break;
 				case EItemTypeForGoods.ITF_Clothing:
 					CGameData.instance.userData.clothing[(int)_currentGoodsItem.type - 400] = EGoodsState.GS_UnEquit;
@@ -662,10 +662,10 @@ public class CGameUI : MonoBehaviour {
 		switch(CGameData.GetTypeForGoods(item.type)){
 		case EItemTypeForGoods.ITF_Buddies:
 			int type = ((int)item.type - 500) / 10;
-			int num = ((int)item.type - 500) % 10 + 1;
+			int level = ((int)item.type - 500) % 10 + 1;
 			// Equipping a companion selects it and records which unlocked level it uses.
 			CGameData.instance.userData.selectBuddie  = (EBuddiesType)type;
-			CGameData.instance.userData.buddiesSelectType[type] = num;
+			CGameData.instance.userData.buddiesSelectType[type] = level;
 			break;
 		case EItemTypeForGoods.ITF_Clothing:
 			CGameData.instance.userData.selectClothing = (EClothingType)((int)item.type-400);

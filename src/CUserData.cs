@@ -325,16 +325,16 @@ public class CUserData
     {
         int ranking = 10;
 
-        CDGameResult ss = result;
+        CDGameResult carried = result;
         for (int i = 0; i < rankingList.Length; i++)
         {
-            if (ss.score > rankingList[i].score)
+            if (carried.score > rankingList[i].score)
             {
                 if (ranking == 10)
                     ranking = i;
                 CDGameResult temp = rankingList[i];
-                rankingList[i] = ss;
-                ss = temp;
+                rankingList[i] = carried;
+                carried = temp;
             }
             else
                 continue;
