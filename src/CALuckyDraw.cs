@@ -32,12 +32,11 @@ public class CALuckyDraw : MonoBehaviour
     {
         initPage.SetActive(false);
         resultPage.SetActive(true);
-        int index = 0;
         foreach (var obj in resultItems)
         {
             obj.SetActive(false);
         }
-        for ( index = 0; index < awards.Length; index++)
+        for (int index = 0; index < awards.Length; index++)
         {
             int p = index;
             if (awards.Length==1)

@@ -244,7 +244,7 @@ public class CIPGamePlay : MonoBehaviour
     {
         for (int i = 0; i < 3; i++)
         {
-            if (CGameData.instance.CheckIsMissionIsDone(i) && CGameData.instance.userData.missionIsDone[i] != true)
+            if (CGameData.instance.CheckIsMissionIsDone(i) && !CGameData.instance.userData.missionIsDone[i])
             {
                 return true;
             }

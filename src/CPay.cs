@@ -121,7 +121,7 @@ public class CPay : MonoBehaviour
 	{
 		if(btIndex == 0 )
 		{
-			CGameUI.instance.mJuhua.gameObject.SetActive(true);
+			CGameUI.instance.mJuhua.SetActive(true);
             string typeS = GetEGamesAlias(_currentType);
             string type = _currentType.ToString();
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -215,7 +215,7 @@ public class CPay : MonoBehaviour
 	
 	public void PayResult(string msg)
 	{
-		CGameUI.instance.mJuhua.gameObject.SetActive(false);
+		CGameUI.instance.mJuhua.SetActive(false);
         string[] strs = msg.Split('|');
 
         string[] type_Mark = strs[1].Split(',');

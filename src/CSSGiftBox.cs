@@ -45,8 +45,8 @@ public class CSSGiftBox : CSSpecialObj
 	{
 		// Spawns 0.5 beyond the right edge of the view.
 		float position = sceneRight+0.5f;
-		velocity = UnityEngine.Random.Range(velocityMin,velocityMax);
-		wavelength = UnityEngine.Random.Range(wavelengthMin,wavelengthMax);
+		velocity = Random.Range(velocityMin,velocityMax);
+		wavelength = Random.Range(wavelengthMin,wavelengthMax);
 		centerY = Random.Range(centerYMin,centerYMax);
 		lifeOffset = Random.Range(0,lifeOffsetMax);
 		// Keeps |y| within orthographicSize-0.6. For example, size 3.2 and centerY 1 give 1.6, so
@@ -54,8 +54,7 @@ public class CSSGiftBox : CSSpecialObj
 		heightRange = Camera.main.orthographicSize-0.6f-Mathf.Abs(centerY);
 
 
-		Vector3 pppp = new Vector3(position,0,this.transform.localPosition.z);
-		this.transform.localPosition = pppp;
+		this.transform.localPosition = new Vector3(position,0,this.transform.localPosition.z);
 
 
 		CreateItem();
@@ -66,35 +65,35 @@ public class CSSGiftBox : CSSpecialObj
 		// Weighted pick: p falls in [0,total), and the first item whose running sum exceeds p
 		// wins. Weights 1 and 3 pick the first 25% of the time. A weight of 0 is never picked. If
 		// p equals the total, index 0 is used.
-		float count = 0;
+		float total = 0;
 		
 		foreach(CBoxItem o in _items)
 		{
-			count += o.probability;
+			total += o.probability;
 		}
 		
-		float p = Random.Range(0f,count);
+		float p = Random.Range(0f,total);
 
 		Debug.Log(p);
 
-		int j = 0;
+		int picked = 0;
 		
-		float count1 = 0;
+		float sum = 0;
 		
 		for(int i=0;i<_items.Length;i++)
 		{
-			count1 += _items[i].probability;
+			sum += _items[i].probability;
 
-			if(p<count1)
+			if(p<sum)
 			{
-				j = i;
+				picked = i;
 				break;
 			}
 		}
 
 
 		// Only the child item moves. The box transform stays where it spawned.
-		_item = Instantiate(_items[j].item) as CSceneItem;
+		_item = Instantiate(_items[picked].item) as CSceneItem;
 		_item.transform.parent = this.transform;
 		_item.transform.localPosition = new Vector3(0,0,-1);
 		_item.triggerEvent = CSceneObjManage.instance.SceneItemTriggerEvent;

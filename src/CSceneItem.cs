@@ -55,11 +55,9 @@ public class CSceneItem : MonoBehaviour
 			return;
 		}
 		
-		CSceneItem self = this;
-		
 		if(triggerEvent!=null)
 		{
-			triggerEvent(self,other);
+			triggerEvent(this,other);
 		}
 		
 		// The handler may set isValid to false. Only then, and only when isLessen is true, is the
