@@ -1,4 +1,4 @@
-// The scenes, built as the Unity scenes would wire them: only the objects that the jobs use.
+// The scenes, built as the Unity scenes would wire them: only the objects that the scripts use.
 // Tests build their scenes with this code too.
 using System;
 using System.Collections.Generic;
