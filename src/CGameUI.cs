@@ -698,7 +698,7 @@ public class CGameUI : MonoBehaviour {
 		
 		Umeng.Analytics.Event ("StartGame",CGameData.instance.userData.selectBuddie.ToString ());
 		
-		CSceneBackground.instance.BackGroudMusic (-1);
+		CSceneBackground.instance.BackGroundMusic (-1);
 		gamePlayUI.Init ();
 
 		CCameraEffectSize camSize = Camera.main.GetComponent<CCameraEffectSize>();

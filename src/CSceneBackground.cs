@@ -25,7 +25,7 @@ public class CSceneBackground : MonoBehaviour
 	/// <summary>
 	/// A game track; -1 a random one.
 	/// </summary>
-	public void BackGroudMusic(int index)
+	public void BackGroundMusic(int index)
 	{
 		AudioClip clip = musics[index < 0 ? Random.Range(0, musics.Length) : index];
 		CMusicManage.instance.PlayMusic(clip, CGameUI.instance.musicfadeTime);
